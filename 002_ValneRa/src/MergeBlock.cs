@@ -87,7 +87,7 @@ namespace ValneRa
 
 				// An empty name would leave only the prefix, so it is rejected with an exception.
 				if (string.IsNullOrEmpty(value))
-					throw new Exception(Properties.Resources.EXC_EMPTY_BLOCK_NAME);
+					throw new Exception(Properties.Resources.EXC_MERGEBLOCK_EMPTY_BLOCK_NAME);
 
 				_subTextPart.Name = NamePrefix + value;
 			}

@@ -6,58 +6,7 @@ namespace ValneRa.Properties {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class Resources {
-        
-        private static global::System.Resources.ResourceManager resourceMan;
-        
-        private static global::System.Globalization.CultureInfo resourceCulture;
-        
-        [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal Resources() {
-        }
-        
-        /// <summary>
-        ///   Returns the cached ResourceManager instance used by this class.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public static global::System.Resources.ResourceManager ResourceManager {
-            get {
-                if ((resourceMan == null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ValneRa.Properties.Resources", typeof(Resources).Assembly);
-                    resourceMan = temp;
-                }
-                return resourceMan;
-            }
-        }
-        
-        /// <summary>
-        ///   Overrides the current thread's CurrentUICulture property for all
-        ///   resource lookups using this strongly typed resource class.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public static global::System.Globalization.CultureInfo Culture {
-            get {
-                return resourceCulture;
-            }
-            set {
-                resourceCulture = value;
-            }
-        }
-        
-        public static string ABOUTBOX_FORMAT_TITLE {
-            get {
-                return ResourceManager.GetString("ABOUTBOX_FORMAT_TITLE", resourceCulture);
-            }
-        }
-        
-        public static string ABOUTBOX_LBL_APPLICATIONTYPE {
-            get {
-                return ResourceManager.GetString("ABOUTBOX_LBL_APPLICATIONTYPE", resourceCulture);
-            }
-        }
+    public partial class Resources {
         
         public static string APP_MENU_OPEN_SAMPLE {
             get {
@@ -311,12 +260,6 @@ namespace ValneRa.Properties {
             }
         }
         
-        public static string BTN_CANCEL {
-            get {
-                return ResourceManager.GetString("BTN_CANCEL", resourceCulture);
-            }
-        }
-        
         public static string BTN_MERGE_INTO_INDIV_X_FILES_TOOLTIP {
             get {
                 return ResourceManager.GetString("BTN_MERGE_INTO_INDIV_X_FILES_TOOLTIP", resourceCulture);
@@ -326,12 +269,6 @@ namespace ValneRa.Properties {
         public static string BTN_MERGE_INTO_SINGLE_X_FILE_TOOLTIP {
             get {
                 return ResourceManager.GetString("BTN_MERGE_INTO_SINGLE_X_FILE_TOOLTIP", resourceCulture);
-            }
-        }
-        
-        public static string BTN_OK {
-            get {
-                return ResourceManager.GetString("BTN_OK", resourceCulture);
             }
         }
         
@@ -401,69 +338,21 @@ namespace ValneRa.Properties {
             }
         }
         
-        public static string DOC_TITLE_UNTITLED {
+        public static string EXC_INVALID_BLOCK_NESTING_AFTER {
             get {
-                return ResourceManager.GetString("DOC_TITLE_UNTITLED", resourceCulture);
+                return ResourceManager.GetString("EXC_INVALID_BLOCK_NESTING_AFTER", resourceCulture);
             }
         }
         
-        public static string EDIT_USER_DLG_LBL_NEW_PASSWORD {
+        public static string EXC_INVALID_BLOCK_STRUCT {
             get {
-                return ResourceManager.GetString("EDIT_USER_DLG_LBL_NEW_PASSWORD", resourceCulture);
-            }
-        }
-        
-        public static string EDIT_USER_DLG_LBL_PASSWORD {
-            get {
-                return ResourceManager.GetString("EDIT_USER_DLG_LBL_PASSWORD", resourceCulture);
-            }
-        }
-        
-        public static string EDIT_USER_DLG_LBL_PASSWORD_CONFIRM {
-            get {
-                return ResourceManager.GetString("EDIT_USER_DLG_LBL_PASSWORD_CONFIRM", resourceCulture);
-            }
-        }
-        
-        public static string EDIT_USER_DLG_LBL_USER_NAME {
-            get {
-                return ResourceManager.GetString("EDIT_USER_DLG_LBL_USER_NAME", resourceCulture);
-            }
-        }
-        
-        public static string EDIT_USER_DLG_TITLE {
-            get {
-                return ResourceManager.GetString("EDIT_USER_DLG_TITLE", resourceCulture);
-            }
-        }
-        
-        public static string EDIT_USER_DLG_USER_EXISTS {
-            get {
-                return ResourceManager.GetString("EDIT_USER_DLG_USER_EXISTS", resourceCulture);
-            }
-        }
-        
-        public static string EDIT_USER_DLG_WRONG_PASSWORD {
-            get {
-                return ResourceManager.GetString("EDIT_USER_DLG_WRONG_PASSWORD", resourceCulture);
+                return ResourceManager.GetString("EXC_INVALID_BLOCK_STRUCT", resourceCulture);
             }
         }
         
         public static string EXC_LICENSE_PRO {
             get {
                 return ResourceManager.GetString("EXC_LICENSE_PRO", resourceCulture);
-            }
-        }
-        
-        public static string EXC_MERGE_BLOCK_CONVERSION {
-            get {
-                return ResourceManager.GetString("EXC_MERGE_BLOCK_CONVERSION", resourceCulture);
-            }
-        }
-        
-        public static string EXC_MERGEBLOCK_EMPTY_BLOCK_NAME {
-            get {
-                return ResourceManager.GetString("EXC_MERGEBLOCK_EMPTY_BLOCK_NAME", resourceCulture);
             }
         }
         
@@ -479,15 +368,15 @@ namespace ValneRa.Properties {
             }
         }
         
-        public static string EXC_PDF_SIGNATURE {
+        public static string EXC_UNEXPECTED_BLOCK_END_MARKER {
             get {
-                return ResourceManager.GetString("EXC_PDF_SIGNATURE", resourceCulture);
+                return ResourceManager.GetString("EXC_UNEXPECTED_BLOCK_END_MARKER", resourceCulture);
             }
         }
         
-        public static string FILEHANDLER_MSGTEMPLATE_NAFILEFORMAT {
+        public static string FIELDNAV_DLG_MERGE_BLOCK_NOT_EMPTY {
             get {
-                return ResourceManager.GetString("FILEHANDLER_MSGTEMPLATE_NAFILEFORMAT", resourceCulture);
+                return ResourceManager.GetString("FIELDNAV_DLG_MERGE_BLOCK_NOT_EMPTY", resourceCulture);
             }
         }
         
@@ -593,51 +482,27 @@ namespace ValneRa.Properties {
             }
         }
         
-        public static string MSG_CONFIRM_UPDATE_MERGE_BLOCK_TYPE {
-            get {
-                return ResourceManager.GetString("MSG_CONFIRM_UPDATE_MERGE_BLOCK_TYPE", resourceCulture);
-            }
-        }
-        
         public static string MSG_COULD_NOT_OPEN_LINK {
             get {
                 return ResourceManager.GetString("MSG_COULD_NOT_OPEN_LINK", resourceCulture);
             }
         }
         
-        public static string MSG_FILE_DOES_NOT_EXIST {
+        public static string MSG_FORM_LAYOUT_DIR_CHNG_CAP {
             get {
-                return ResourceManager.GetString("MSG_FILE_DOES_NOT_EXIST", resourceCulture);
+                return ResourceManager.GetString("MSG_FORM_LAYOUT_DIR_CHNG_CAP", resourceCulture);
             }
         }
         
-        public static string MSG_FLOWDIRECTIONCHANGED_TEXT {
+        public static string MSG_FORM_LAYOUT_DIR_CHNG_TXT {
             get {
-                return ResourceManager.GetString("MSG_FLOWDIRECTIONCHANGED_TEXT", resourceCulture);
-            }
-        }
-        
-        public static string MSG_FLOWDIRECTIONCHANGED_TITLE {
-            get {
-                return ResourceManager.GetString("MSG_FLOWDIRECTIONCHANGED_TITLE", resourceCulture);
-            }
-        }
-        
-        public static string MSG_REMOVE_FILE_FROM_LIST {
-            get {
-                return ResourceManager.GetString("MSG_REMOVE_FILE_FROM_LIST", resourceCulture);
+                return ResourceManager.GetString("MSG_FORM_LAYOUT_DIR_CHNG_TXT", resourceCulture);
             }
         }
         
         public static string MSG_SELECT_DATA_SOURCE_FIRST {
             get {
                 return ResourceManager.GetString("MSG_SELECT_DATA_SOURCE_FIRST", resourceCulture);
-            }
-        }
-        
-        public static string MSG_UNKNOWN_FILE_TYPE {
-            get {
-                return ResourceManager.GetString("MSG_UNKNOWN_FILE_TYPE", resourceCulture);
             }
         }
         
@@ -650,216 +515,6 @@ namespace ValneRa.Properties {
         public static string OPEN_SAMPLE_DB_MENU_BTN_TOOLTIP {
             get {
                 return ResourceManager.GetString("OPEN_SAMPLE_DB_MENU_BTN_TOOLTIP", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_BTN_BROWSE {
-            get {
-                return ResourceManager.GetString("OPT_DLG_BTN_BROWSE", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_CSS_GRP_SAVEOPTS {
-            get {
-                return ResourceManager.GetString("OPT_DLG_CSS_GRP_SAVEOPTS", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_CSS_INLINE {
-            get {
-                return ResourceManager.GetString("OPT_DLG_CSS_INLINE", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_CSS_LBL_FILE {
-            get {
-                return ResourceManager.GetString("OPT_DLG_CSS_LBL_FILE", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_CSS_NONE {
-            get {
-                return ResourceManager.GetString("OPT_DLG_CSS_NONE", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_CSS_SAVE_NOT_OVR {
-            get {
-                return ResourceManager.GetString("OPT_DLG_CSS_SAVE_NOT_OVR", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_CSS_SEPARATE_FILE {
-            get {
-                return ResourceManager.GetString("OPT_DLG_CSS_SEPARATE_FILE", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFEXP_ENABLE_PDFA {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFEXP_ENABLE_PDFA", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFEXP_GRP_OPTS {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFEXP_GRP_OPTS", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFIMP_GRP_OPTS {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFIMP_GRP_OPTS", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFIMP_LBL_MODE {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFIMP_LBL_MODE", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFIMP_MODE_ADDITIONAL_EMBEDDED_DATA {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFIMP_MODE_ADDITIONAL_EMBEDDED_DATA", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFIMP_MODE_EMBEDDEDFILES {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFIMP_MODE_EMBEDDEDFILES", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFIMP_MODE_FRAMES {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFIMP_MODE_FRAMES", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFIMP_MODE_PAR {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFIMP_MODE_PAR", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFIMP_MODE_PLAIN {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFIMP_MODE_PLAIN", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_CHNGALLOW_ANY {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_CHNGALLOW_ANY", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_CHNGALLOW_COMMENTS {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_CHNGALLOW_COMMENTS", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_CHNGALLOW_FORMFLDS {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_CHNGALLOW_FORMFLDS", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_CHNGALLOW_INSDEL {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_CHNGALLOW_INSDEL", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_CHNGALLOW_NONE {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_CHNGALLOW_NONE", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_ERR_NO_DOC_PWD {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_ERR_NO_DOC_PWD", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_ERR_NO_MASTER_PWD {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_ERR_NO_MASTER_PWD", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_ERR_SAME_PWD {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_ERR_SAME_PWD", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_GRP_DIG_SIG {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_GRP_DIG_SIG", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_GRP_DOC_PWD {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_GRP_DOC_PWD", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_LBL_CERT_FILE {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_LBL_CERT_FILE", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_LBL_CERT_PWD {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_LBL_CERT_PWD", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_LBL_DOC_PWD {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_LBL_DOC_PWD", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_PDFSEC_REQ_DOC_PWD {
-            get {
-                return ResourceManager.GetString("OPT_DLG_PDFSEC_REQ_DOC_PWD", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_TAB_HTMLOPTS {
-            get {
-                return ResourceManager.GetString("OPT_DLG_TAB_HTMLOPTS", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_TAB_PDFEXP {
-            get {
-                return ResourceManager.GetString("OPT_DLG_TAB_PDFEXP", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_TAB_PDFIMP {
-            get {
-                return ResourceManager.GetString("OPT_DLG_TAB_PDFIMP", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_TAB_PDFSEC {
-            get {
-                return ResourceManager.GetString("OPT_DLG_TAB_PDFSEC", resourceCulture);
-            }
-        }
-        
-        public static string OPT_DLG_TITLE {
-            get {
-                return ResourceManager.GetString("OPT_DLG_TITLE", resourceCulture);
             }
         }
         
@@ -920,12 +575,6 @@ namespace ValneRa.Properties {
         public static string RIBBON_TAB_TABLE_FORMAT_HEADER {
             get {
                 return ResourceManager.GetString("RIBBON_TAB_TABLE_FORMAT_HEADER", resourceCulture);
-            }
-        }
-        
-        public static string SAVE_CHANGES_TO {
-            get {
-                return ResourceManager.GetString("SAVE_CHANGES_TO", resourceCulture);
             }
         }
         
@@ -1025,90 +674,6 @@ namespace ValneRa.Properties {
             }
         }
         
-        public static string USER_ACC_DLG_BTN_CURRENTAUTHOR {
-            get {
-                return ResourceManager.GetString("USER_ACC_DLG_BTN_CURRENTAUTHOR", resourceCulture);
-            }
-        }
-        
-        public static string USER_ACC_DLG_BTN_GRANT {
-            get {
-                return ResourceManager.GetString("USER_ACC_DLG_BTN_GRANT", resourceCulture);
-            }
-        }
-        
-        public static string USER_ACC_DLG_BTN_MANAGE {
-            get {
-                return ResourceManager.GetString("USER_ACC_DLG_BTN_MANAGE", resourceCulture);
-            }
-        }
-        
-        public static string USER_ACC_DLG_BTN_REVOKE {
-            get {
-                return ResourceManager.GetString("USER_ACC_DLG_BTN_REVOKE", resourceCulture);
-            }
-        }
-        
-        public static string USER_ACC_DLG_ENTER_PASSWORD {
-            get {
-                return ResourceManager.GetString("USER_ACC_DLG_ENTER_PASSWORD", resourceCulture);
-            }
-        }
-        
-        public static string USER_ACC_DLG_ENTER_PASSWORD_LABEL {
-            get {
-                return ResourceManager.GetString("USER_ACC_DLG_ENTER_PASSWORD_LABEL", resourceCulture);
-            }
-        }
-        
-        public static string USER_ACC_DLG_LBL_USERS {
-            get {
-                return ResourceManager.GetString("USER_ACC_DLG_LBL_USERS", resourceCulture);
-            }
-        }
-        
-        public static string USER_ACC_DLG_TITLE {
-            get {
-                return ResourceManager.GetString("USER_ACC_DLG_TITLE", resourceCulture);
-            }
-        }
-        
-        public static string USER_ACC_DLG_WRONG_PASSWORD {
-            get {
-                return ResourceManager.GetString("USER_ACC_DLG_WRONG_PASSWORD", resourceCulture);
-            }
-        }
-        
-        public static string USER_ADMIN_DLG_BTN_DELETE {
-            get {
-                return ResourceManager.GetString("USER_ADMIN_DLG_BTN_DELETE", resourceCulture);
-            }
-        }
-        
-        public static string USER_ADMIN_DLG_BTN_EDIT {
-            get {
-                return ResourceManager.GetString("USER_ADMIN_DLG_BTN_EDIT", resourceCulture);
-            }
-        }
-        
-        public static string USER_ADMIN_DLG_BTN_NEW {
-            get {
-                return ResourceManager.GetString("USER_ADMIN_DLG_BTN_NEW", resourceCulture);
-            }
-        }
-        
-        public static string USER_ADMIN_DLG_LBL_USERS {
-            get {
-                return ResourceManager.GetString("USER_ADMIN_DLG_LBL_USERS", resourceCulture);
-            }
-        }
-        
-        public static string USER_ADMIN_DLG_TITLE {
-            get {
-                return ResourceManager.GetString("USER_ADMIN_DLG_TITLE", resourceCulture);
-            }
-        }
-        
         public static string USR_INP_FRAME_NAME_LABEL {
             get {
                 return ResourceManager.GetString("USR_INP_FRAME_NAME_LABEL", resourceCulture);
@@ -1130,18 +695,6 @@ namespace ValneRa.Properties {
         public static string USR_INP_MERGE_BLOCK_NAME_TITLE {
             get {
                 return ResourceManager.GetString("USR_INP_MERGE_BLOCK_NAME_TITLE", resourceCulture);
-            }
-        }
-        
-        public static string USR_INP_PASSWORD_LABEL {
-            get {
-                return ResourceManager.GetString("USR_INP_PASSWORD_LABEL", resourceCulture);
-            }
-        }
-        
-        public static string USR_INP_PASSWORD_TITLE {
-            get {
-                return ResourceManager.GetString("USR_INP_PASSWORD_TITLE", resourceCulture);
             }
         }
         
