@@ -1,0 +1,171 @@
+// Plain stand-in for the document-editor library, which is its maker's and can't be had.
+// Fields, targets, form fields, links, text parts and editable regions: items that stand at a
+// place in the document text.
+namespace TXTextControl
+{
+    public class TextField : IPlaced
+    {
+        private IItemList _list;
+
+        public int Start { get; private set; }
+
+        public int Length { get; private set; }
+
+        /// <summary>Removes the field from the collection that holds it.</summary>
+        public void Remove()
+        {
+            _list?.Remove(this);
+            _list = null;
+        }
+
+        /// <summary>The stand-in shows the whole text without a scrolled view, so there is nothing to scroll.</summary>
+        public void ScrollTo()
+        {
+        }
+
+        void IPlaced.Place(IItemList list, int start, int length)
+        {
+            _list = list;
+            Start = start;
+            Length = length;
+        }
+    }
+
+    public class DocumentTarget : TextField
+    {
+        public DocumentTarget(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; set; }
+
+        public string TargetName
+        {
+            get { return Name; }
+        }
+    }
+
+    public class TextTargetField : TextField
+    {
+    }
+
+    public class ApplicationField : TextField
+    {
+        internal ApplicationField(string typeName)
+        {
+            TypeName = typeName;
+        }
+
+        public string TypeName { get; }
+
+        public string Text { get; set; } = "";
+
+        public string[] Parameters { get; internal set; } = new string[0];
+
+        public bool Editable { get; set; } = true;
+
+        public bool DoubledInputPosition { get; set; }
+
+        public bool ShowActivated { get; set; }
+    }
+
+    public class SubTextPart : IPlaced
+    {
+        internal SubTextPart(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; set; }
+
+        public int Start { get; private set; }
+
+        public int Length { get; private set; }
+
+        public HighlightMode HighlightMode { get; set; }
+
+        /// <summary>The stand-in shows the whole text without a scrolled view, so there is nothing to scroll.</summary>
+        public void ScrollTo()
+        {
+        }
+
+        void IPlaced.Place(IItemList list, int start, int length)
+        {
+            Start = start;
+            Length = length;
+        }
+    }
+
+    public class EditableRegion : IPlaced
+    {
+        private int _start;
+        private int _length;
+
+        public EditableRegion(string user, int id)
+        {
+            User = user;
+            ID = id;
+        }
+
+        internal string User { get; }
+
+        internal int ID { get; }
+
+        int IPlaced.Start { get { return _start; } }
+
+        int IPlaced.Length { get { return _length; } }
+
+        void IPlaced.Place(IItemList list, int start, int length)
+        {
+            _start = start;
+            _length = length;
+        }
+    }
+
+    public class HypertextLink : TextField
+    {
+        public string Target { get; internal set; } = "";
+    }
+
+    public class DocumentLink : TextField
+    {
+        public DocumentTarget DocumentTarget { get; internal set; }
+    }
+
+    public class FormField : TextField
+    {
+        public int EmptyWidth { get; set; }
+    }
+
+    public class SelectionFormField : FormField
+    {
+        public SelectionFormField(int emptyWidth)
+        {
+            EmptyWidth = emptyWidth;
+        }
+
+        public bool Editable { get; set; } = true;
+
+        public string[] Items { get; set; }
+    }
+
+    public class DateFormField : FormField
+    {
+        public DateFormField(int emptyWidth)
+        {
+            EmptyWidth = emptyWidth;
+        }
+    }
+
+    public class CheckFormField : FormField
+    {
+        public char CheckedCharacter { get; set; }
+
+        public char UncheckedCharacter { get; set; }
+    }
+
+    public class TextFormField : FormField
+    {
+    }
+}

@@ -1,0 +1,392 @@
+// Plain stand-in for the document-editor library, which is its maker's and can't be had.
+// The document editor as a WPF control.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace TXTextControl.WPF
+{
+    /// <summary>
+    /// Keeps the document as plain text. The selection, the caret (the input position), the
+    /// editing commands and the collections work on that text; the control draws it and takes
+    /// typed text. It runs at the library's lowest licence level.
+    /// </summary>
+    public class TextControl : Control
+    {
+        private const string LicenseLevelMessage =
+            "This feature needs a higher licence level of the document-editor library.";
+
+        private readonly Selection _selection;
+        private readonly Stack<(string Name, string Text)> _undo = new Stack<(string Name, string Text)>();
+        private readonly Stack<(string Name, string Text)> _redo = new Stack<(string Name, string Text)>();
+        private string _text = "";
+        private HeaderFooter _activeHeaderFooter;
+
+        public TextControl()
+        {
+            _selection = new Selection(this);
+            ContextMenu = new ContextMenu();
+            Focusable = true;
+            Background = Brushes.White;
+            Frames = new FrameCollection(this);
+            NewDocument("");
+        }
+
+        #region Events
+
+        public event EventHandler Changed;
+        public event EventHandler InputPositionChanged;
+        public event EventHandler DocumentLoaded;
+        public event EventHandler ContentsReset;
+        public event EventHandler<HeaderFooterEventArgs> HeaderFooterActivated;
+        public event EventHandler<HeaderFooterEventArgs> HeaderFooterDeactivated;
+        public event EventHandler<SubTextPartEventArgs> SubTextPartDeleted;
+        public event EventHandler TextContextMenuOpening;
+#pragma warning disable CS0067 // raised on clicks on objects and links, and on inserting text parts and fields, which the stand-in has not
+        public event EventHandler<HypertextLinkEventArgs> HypertextLinkClicked;
+        public event EventHandler<DocumentLinkEventArgs> DocumentLinkClicked;
+        public event EventHandler<ImageEventArgs> ImageRightClicked;
+        public event EventHandler<ImageEventArgs> ImageClicked;
+        public event EventHandler<ImageEventArgs> ImageDeleted;
+        public event EventHandler<TextFrameEventArgs> TextFrameRightClicked;
+        public event EventHandler<TextFrameEventArgs> TextFrameClicked;
+        public event EventHandler<TextFrameEventArgs> TextFrameDeleted;
+        public event EventHandler<TextFrameEventArgs> TextFrameDeactivated;
+        public event EventHandler<TextFieldEventArgs> TextFieldCreated;
+        public event EventHandler<TextFieldEventArgs> TextFieldDeleted;
+        public event EventHandler<SubTextPartEventArgs> SubTextPartCreated;
+#pragma warning restore CS0067
+
+        #endregion
+
+        #region Properties
+
+        // Names of the bar elements (x:Name) and the resource key of a spell checker, as the XAML and code set them.
+        public string ButtonBar { get; set; }
+        public string RulerBar { get; set; }
+        public string VerticalRulerBar { get; set; }
+        public string StatusBar { get; set; }
+        public string SpellChecker { get; set; }
+
+        public string Text { get { return _text; } }
+
+        public Selection Selection
+        {
+            get { return _selection; }
+            set { Select(value.Start, value.Length); }
+        }
+
+        public int CaretPosition
+        {
+            get { return _selection.Start + _selection.Length; }
+            set { Select(value, 0); }
+        }
+
+        public ListFormat ListFormat { get { return _selection.ListFormat; } }
+
+        public NonprintingCharacters NonprintingCharacters { get; } = new NonprintingCharacters();
+
+        // The stand-in's document is always editable.
+        public bool CanEdit { get { return true; } }
+        public bool CanCharacterFormat { get { return CanEdit; } }
+        public bool CanParagraphFormat { get { return CanEdit; } }
+        public bool CanStyleFormat { get { return CanEdit; } }
+        public bool CanTableFormat { get { return Tables.GetItem() != null; } }
+        public bool CanCopy { get { return _selection.Length > 0; } }
+        public bool CanPaste { get { return Clipboard.ContainsText(); } }
+        public bool CanUndo { get { return _undo.Count > 0; } }
+        public bool CanRedo { get { return _redo.Count > 0; } }
+        public string UndoActionName { get { return CanUndo ? _undo.Peek().Name : ""; } }
+        public string RedoActionName { get { return CanRedo ? _redo.Peek().Name : ""; } }
+
+        /// <summary>The stand-in lays out no pages: the document is one page.</summary>
+        public int Pages { get { return 1; } }
+
+        public ViewMode ViewMode { get; set; } = ViewMode.PageView;
+        public int ZoomFactor { get; set; } = 100;
+        public InsertionMode InsertionMode { get; set; } = InsertionMode.Insert;
+        public HeaderFooterActivationStyle HeaderFooterActivationStyle { get; set; }
+        public bool TextFrameMarkerLines { get; set; }
+        public bool DocumentTargetMarkers { get; set; }
+        public bool IsSpellCheckingEnabled { get; set; }
+        public bool IsFormFieldValidationEnabled { get; set; }
+        public bool IsFormulaCalculationEnabled { get; set; }
+        public FormulaReferenceStyle FormulaReferenceStyle { get; set; } = FormulaReferenceStyle.A1;
+        public bool SelectObjects { get; set; }
+
+        /// <summary>The lowest licence level has no application fields.</summary>
+        public ApplicationFieldCollection ApplicationFields
+        {
+            get { throw new LicenseLevelException(LicenseLevelMessage); }
+        }
+
+        public TableCollection Tables { get; private set; }
+        public ImageCollection Images { get; private set; }
+        public TextFrameCollection TextFrames { get; private set; }
+        public FrameCollection Frames { get; }
+        public DrawingCollection Drawings { get; private set; }
+        public SectionCollection Sections { get; private set; }
+        public HypertextLinkCollection HypertextLinks { get; private set; }
+        public DocumentLinkCollection DocumentLinks { get; private set; }
+        public DocumentTargetCollection DocumentTargets { get; private set; }
+        public FormFieldCollection FormFields { get; private set; }
+        public TextFieldCollection TextFields { get; private set; }
+        public TextTargetFieldCollection TextTargetFields { get; private set; }
+        public TextTargetCollection TextTargets { get; private set; }
+        public SubTextPartCollection SubTextParts { get; private set; }
+        public EditableRegionCollection EditableRegions { get; private set; }
+
+        #endregion
+
+        #region Document and editing
+
+        /// <summary>Reads the file's text, whatever the stream type, as a new document.</summary>
+        public void Load(string path, StreamType streamType)
+        {
+            NewDocument(File.ReadAllText(path));
+            DocumentLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void ResetContents()
+        {
+            NewDocument("");
+            ContentsReset?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Selects the range, kept within the text.</summary>
+        public void Select(int start, int length)
+        {
+            start = Math.Max(0, Math.Min(start, _text.Length));
+            length = Math.Max(0, Math.Min(length, _text.Length - start));
+            if (start == _selection.Start && length == _selection.Length)
+                return;
+            _selection.Move(start, length);
+            InvalidateVisual();
+            InputPositionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void SelectAll()
+        {
+            Select(0, _text.Length);
+        }
+
+        public void Undo()
+        {
+            if (CanUndo)
+                SetText(Step(_undo, _redo), CaretPosition);
+        }
+
+        public void Redo()
+        {
+            if (CanRedo)
+                SetText(Step(_redo, _undo), CaretPosition);
+        }
+
+        public void Copy()
+        {
+            if (CanCopy)
+                Clipboard.SetText(_selection.Text);
+        }
+
+        public void Cut()
+        {
+            if (!CanCopy)
+                return;
+            Copy();
+            ReplaceSelection("", "Cut");
+        }
+
+        public void Paste()
+        {
+            if (CanPaste)
+                ReplaceSelection(Clipboard.GetText(), "Paste");
+        }
+
+        /// <summary>Deletes the selected text.</summary>
+        public void Clear()
+        {
+            if (_selection.Length > 0)
+                ReplaceSelection("", "Delete");
+        }
+
+        public PageCollection GetPages()
+        {
+            return new PageCollection(Pages, Sections.GetItem().Number);
+        }
+
+        /// <summary>The version of this stand-in.</summary>
+        public string GetVersionInfo()
+        {
+            return typeof(TextControl).Assembly.GetName().Version.ToString();
+        }
+
+        #endregion
+
+        #region The library's dialogs
+
+        // The library's own dialogs are not rebuilt: they show nothing and return Cancel.
+        public DialogResult FontDialog() { return DialogResult.Cancel; }
+        public DialogResult ParagraphFormatDialog() { return DialogResult.Cancel; }
+        public DialogResult ListFormatDialog() { return DialogResult.Cancel; }
+        public DialogResult TabDialog() { return DialogResult.Cancel; }
+        public DialogResult SectionFormatDialog(int tabIndex) { return DialogResult.Cancel; }
+        public DialogResult FormattingStylesDialog() { return DialogResult.Cancel; }
+        public DialogResult ImageAttributesDialog() { return DialogResult.Cancel; }
+        public DialogResult TextFrameAttributesDialog() { return DialogResult.Cancel; }
+        public DialogResult DrawingLayoutDialog() { return DialogResult.Cancel; }
+        public DialogResult BarcodeLayoutDialog() { return DialogResult.Cancel; }
+        public DialogResult TableFormatDialog() { return DialogResult.Cancel; }
+        public DialogResult TableFormatDialog(int tabIndex) { return DialogResult.Cancel; }
+        public void LanguageDialog() { }
+        public void SpellCheckDialog() { }
+        public void ManageConditionalInstructionsDialog() { }
+        public void Find() { }
+        public void Replace() { }
+
+        /// <summary>The print dialog is not rebuilt, and the stand-in lays out no pages to print.</summary>
+        public void Print(string documentName, bool showDialog) { }
+
+        #endregion
+
+        #region Drawing and typing
+
+        protected override void OnRender(DrawingContext drawingContext)
+        {
+            drawingContext.DrawRectangle(Background, null, new Rect(RenderSize));
+            if (_text.Length == 0)
+                return;
+            FormattedText text = new FormattedText(_text, CultureInfo.CurrentCulture, FlowDirection,
+                new Typeface(FontFamily, FontStyle, FontWeight, FontStretch), FontSize, Foreground,
+                VisualTreeHelper.GetDpi(this).PixelsPerDip);
+            text.MaxTextWidth = Math.Max(1, ActualWidth);
+            if (_selection.Length > 0)
+                drawingContext.DrawGeometry(SystemColors.HighlightBrush, null,
+                    text.BuildHighlightGeometry(new Point(), _selection.Start, _selection.Length));
+            drawingContext.DrawText(text, new Point());
+        }
+
+        protected override void OnContextMenuOpening(ContextMenuEventArgs e)
+        {
+            base.OnContextMenuOpening(e);
+            TextContextMenuOpening?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+            Focus();
+        }
+
+        protected override void OnTextInput(TextCompositionEventArgs e)
+        {
+            base.OnTextInput(e);
+            string text = e.Text == "\r" ? "\n" : e.Text;
+            if (text.Length == 0 || (char.IsControl(text[0]) && text != "\n" && text != "\t"))
+                return;
+            if (InsertionMode == InsertionMode.Overwrite && _selection.Length == 0 && CaretPosition < _text.Length)
+                _selection.Move(CaretPosition, 1);
+            ReplaceSelection(text, "Typing");
+            e.Handled = true;
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.Key == Key.Back || e.Key == Key.Delete)
+            {
+                int start = e.Key == Key.Back ? CaretPosition - 1 : CaretPosition;
+                if (_selection.Length == 0 && start >= 0 && start < _text.Length)
+                    _selection.Move(start, 1);
+                Clear();
+                e.Handled = true;
+            }
+            else if (e.Key == Key.Left || e.Key == Key.Right)
+            {
+                CaretPosition += e.Key == Key.Left ? -1 : 1;
+                e.Handled = true;
+            }
+        }
+
+        #endregion
+
+        #region Stand-in internals
+
+        internal void ActivateHeaderFooter(HeaderFooter headerFooter)
+        {
+            if (headerFooter == _activeHeaderFooter)
+                return;
+            DeactivateHeaderFooter(_activeHeaderFooter);
+            _activeHeaderFooter = headerFooter;
+            HeaderFooterActivated?.Invoke(this, new HeaderFooterEventArgs(headerFooter));
+        }
+
+        internal void DeactivateHeaderFooter(HeaderFooter headerFooter)
+        {
+            if (headerFooter == null || headerFooter != _activeHeaderFooter)
+                return;
+            _activeHeaderFooter = null;
+            HeaderFooterDeactivated?.Invoke(this, new HeaderFooterEventArgs(headerFooter));
+        }
+
+        internal void OnSubTextPartDeleted(SubTextPartEventArgs e)
+        {
+            SubTextPartDeleted?.Invoke(this, e);
+        }
+
+        /// <summary>Starts a document with the text and none of the old one's objects.</summary>
+        private void NewDocument(string text)
+        {
+            _undo.Clear();
+            _redo.Clear();
+            DeactivateHeaderFooter(_activeHeaderFooter);
+            Tables = new TableCollection(this);
+            Images = new ImageCollection(this);
+            TextFrames = new TextFrameCollection(this);
+            Drawings = new DrawingCollection(this);
+            Sections = new SectionCollection(this);
+            HypertextLinks = new HypertextLinkCollection(this);
+            DocumentLinks = new DocumentLinkCollection(this);
+            DocumentTargets = new DocumentTargetCollection(this);
+            FormFields = new FormFieldCollection(this);
+            TextFields = new TextFieldCollection(this);
+            TextTargetFields = new TextTargetFieldCollection(this);
+            TextTargets = new TextTargetCollection(this);
+            SubTextParts = new SubTextPartCollection(this);
+            EditableRegions = new EditableRegionCollection(this);
+            SetText(text, 0);
+        }
+
+        /// <summary>Replaces the selection with the text as one step that Undo takes back.</summary>
+        private void ReplaceSelection(string text, string actionName)
+        {
+            int start = _selection.Start;
+            _undo.Push((actionName, _text));
+            _redo.Clear();
+            SetText(_text.Remove(start, _selection.Length).Insert(start, text), start + text.Length);
+        }
+
+        /// <summary>Takes the last step off one stack, keeps the current text on the other and returns the step's text.</summary>
+        private string Step(Stack<(string Name, string Text)> from, Stack<(string Name, string Text)> to)
+        {
+            (string Name, string Text) step = from.Pop();
+            to.Push((step.Name, _text));
+            return step.Text;
+        }
+
+        private void SetText(string text, int caret)
+        {
+            _text = text;
+            _selection.Move(Math.Min(caret, text.Length), 0);
+            InvalidateVisual();
+            Changed?.Invoke(this, EventArgs.Empty);
+            InputPositionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        #endregion
+    }
+}
