@@ -112,6 +112,7 @@ namespace TXTextControl.WPF
         public InsertionMode InsertionMode { get; set; } = InsertionMode.Insert;
         public HeaderFooterActivationStyle HeaderFooterActivationStyle { get; set; }
         public bool TextFrameMarkerLines { get; set; }
+        public bool DrawingMarkerLines { get; set; }
         public bool DocumentTargetMarkers { get; set; }
         public bool IsSpellCheckingEnabled { get; set; }
         public bool IsFormFieldValidationEnabled { get; set; }
