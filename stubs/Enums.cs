@@ -136,7 +136,12 @@ namespace TXTextControl
     public enum StreamType
     {
         InternalUnicodeFormat,
-        WordprocessingML
+        WordprocessingML,
+        MSWord,
+        RichTextFormat,
+        HTMLFormat,
+        AdobePDF,
+        PlainText
     }
 
     public enum CssSaveMode

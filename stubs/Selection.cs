@@ -50,6 +50,12 @@ namespace TXTextControl
 
         public System.Drawing.Color TextBackColor { get; set; } = System.Drawing.Color.White;
 
+        /// <summary>Replaces the selection with the file's text, so it is inserted at the input position.</summary>
+        public void Load(string path, StreamType streamType)
+        {
+            _textControl?.ReplaceSelection(System.IO.File.ReadAllText(path), "Insert File");
+        }
+
         public void IncreaseIndent()
         {
             ListFormat.LeftIndent += ListFormat.HangingIndent;

@@ -153,6 +153,24 @@ namespace TXTextControl.WPF
             DocumentLoaded?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>The settings only shape what plain text lacks, so the stand-in loads the text.</summary>
+        public void Load(string path, StreamType streamType, LoadSettings loadSettings)
+        {
+            Load(path, streamType);
+        }
+
+        /// <summary>Writes the document's text, whatever the stream type.</summary>
+        public void Save(string path, StreamType streamType)
+        {
+            File.WriteAllText(path, _text);
+        }
+
+        /// <summary>The settings only shape what plain text lacks (styles, PDF security), so the stand-in writes the text.</summary>
+        public void Save(string path, StreamType streamType, SaveSettings saveSettings)
+        {
+            Save(path, streamType);
+        }
+
         public void ResetContents()
         {
             NewDocument("");
@@ -363,7 +381,7 @@ namespace TXTextControl.WPF
         }
 
         /// <summary>Replaces the selection with the text as one step that Undo takes back.</summary>
-        private void ReplaceSelection(string text, string actionName)
+        internal void ReplaceSelection(string text, string actionName)
         {
             int start = _selection.Start;
             _undo.Push((actionName, _text));
