@@ -261,6 +261,8 @@ namespace ValneRa
         public MainWindow()
         {
             InitializeComponent();
+            m_fileHandler = new FileHandler(this, m_textControl);
+            m_fileHandler.RecentFilesMenuItem = mnuFile_RecentFiles;
 
             // Handlers are attached in the constructor, after InitializeComponent, because the
             // window and controls must exist first.
@@ -286,6 +288,7 @@ namespace ValneRa
             contextMenuFields_Delete.Header = "Delete Field";
             contextMenuFields_Delete.Click += ContextMenuFields_Delete_Click;
             this.m_textControl.ContextMenu.Items.Insert(0, contextMenuFields_Delete);
+            m_contextMenuFieldItems = new Control[] { contextMenuFields_Delete, contextMenuFields_Properties, (Control)this.m_textControl.ContextMenu.Items[2] };
 
         }
         #endregion  
@@ -547,16 +550,22 @@ namespace ValneRa
             mnuFormat_List_DecreaseLevel = AddMenuItem(mnuFormat_List.Items, "Decrease Level");
             mnuFormat_List_DecreaseLevel.Click += MnuFormat_List_DecreaseLevel_Click;
             mnuFormat_List_ArabicNumbers = AddMenuItem(mnuFormat_List.Items, "Arabic Numbers");
+            mnuFormat_List_ArabicNumbers.IsCheckable = true;
             mnuFormat_List_ArabicNumbers.Click += MnuFormat_List_ArabicNumbers_Click;
             mnuFormat_List_CapitalLetters = AddMenuItem(mnuFormat_List.Items, "Capital Letters");
+            mnuFormat_List_CapitalLetters.IsCheckable = true;
             mnuFormat_List_CapitalLetters.Click += MnuFormat_List_CapitalLetters_Click;
             mnuFormat_List_Letters = AddMenuItem(mnuFormat_List.Items, "Letters");
+            mnuFormat_List_Letters.IsCheckable = true;
             mnuFormat_List_Letters.Click += MnuFormat_List_Letters_Click;
             mnuFormat_List_RomanNumbers = AddMenuItem(mnuFormat_List.Items, "Roman Numbers");
+            mnuFormat_List_RomanNumbers.IsCheckable = true;
             mnuFormat_List_RomanNumbers.Click += MnuFormat_List_UpperRoman_Click;
             mnuFormat_List_SmallRomanNumbers = AddMenuItem(mnuFormat_List.Items, "Small Roman Numbers");
+            mnuFormat_List_SmallRomanNumbers.IsCheckable = true;
             mnuFormat_List_SmallRomanNumbers.Click += MnuFormat_List_LowerRoman_Click;
             mnuFormat_List_Bullets = AddMenuItem(mnuFormat_List.Items, "Bullets");
+            mnuFormat_List_Bullets.IsCheckable = true;
             mnuFormat_List_Bullets.Click += MnuFormat_List_Bullets_Click;
             mnuFormat_Styles = AddMenuItem(mnuFormat.Items, "Styles...");
             mnuFormat_Styles.Click += MnuFormat_Styles_Click;
@@ -646,8 +655,10 @@ namespace ValneRa
             mnuTable_Formulas_EditFormula = AddMenuItem(mnuTable_Formulas.Items, "Edit Formula...");
             mnuTable_Formulas_EditFormula.Click += MnuTable_Formulas_EditFormula_Click;
             mnuTable_Formulas_AutomaticCalculation = AddMenuItem(mnuTable_Formulas.Items, "Automatic Calculation");
+            mnuTable_Formulas_AutomaticCalculation.IsCheckable = true;
             mnuTable_Formulas_AutomaticCalculation.Click += MnuTable_Formulas_AutomaticCalculation_Click;
             mnuTable_GridLines = AddMenuItem(mnuTable.Items, "Gridlines");
+            mnuTable_GridLines.IsCheckable = true;
             mnuTable_GridLines.Click += MnuTable_GridLines_Click;
             mnuTable_Properties = AddMenuItem(mnuTable.Items, "Properties...");
             mnuTable_Properties.Click += MnuTable_Properties_Click;
@@ -663,21 +674,36 @@ namespace ValneRa
             dockPanel.Children.Add(m_toolBar);
 
             mnuBtnNewFile = AddToolBarButton("New", ApplicationCommands.New);
+            mnuBtnNewFile.Name = nameof(mnuBtnNewFile);
             mnuBtnOpenFile = AddToolBarButton("Open", ApplicationCommands.Open);
+            mnuBtnOpenFile.Name = nameof(mnuBtnOpenFile);
             mnuBtnSave = AddToolBarButton("Save", ApplicationCommands.Save);
+            mnuBtnSave.Name = nameof(mnuBtnSave);
             mnuBtnPrint = AddToolBarButton("Print", ApplicationCommands.Print);
+            mnuBtnPrint.Name = nameof(mnuBtnPrint);
             mnuBtnCut = AddToolBarButton("Cut", ApplicationCommands.Cut);
+            mnuBtnCut.Name = nameof(mnuBtnCut);
             mnuBtnCopy = AddToolBarButton("Copy", ApplicationCommands.Copy);
+            mnuBtnCopy.Name = nameof(mnuBtnCopy);
             mnuBtnPaste = AddToolBarButton("Paste", ApplicationCommands.Paste);
+            mnuBtnPaste.Name = nameof(mnuBtnPaste);
             mnuBtnUndo = AddToolBarButton("Undo", ApplicationCommands.Undo);
+            mnuBtnUndo.Name = nameof(mnuBtnUndo);
             mnuBtnRedo = AddToolBarButton("Redo", ApplicationCommands.Redo);
+            mnuBtnRedo.Name = nameof(mnuBtnRedo);
             mnuBtnFind = AddToolBarButton("Find", ApplicationCommands.Find);
+            mnuBtnFind.Name = nameof(mnuBtnFind);
             mnuBtnMarginsAndPaper = AddToolBarButton("Margins and Paper", MarginsAndPaperCommand);
+            mnuBtnMarginsAndPaper.Name = nameof(mnuBtnMarginsAndPaper);
             mnuBtnHeadersAndFooters = AddToolBarButton("Headers and Footers", HeadersAndFootersCommand);
+            mnuBtnHeadersAndFooters.Name = nameof(mnuBtnHeadersAndFooters);
             mnuBtnColumns = AddToolBarButton("Columns", ColumnsCommand);
+            mnuBtnColumns.Name = nameof(mnuBtnColumns);
             mnuBtnPageBorders = AddToolBarButton("Page Borders", PageBordersCommand);
+            mnuBtnPageBorders.Name = nameof(mnuBtnPageBorders);
 
             mnuBtnSelectObjects = new System.Windows.Controls.Primitives.ToggleButton();
+            mnuBtnSelectObjects.Name = nameof(mnuBtnSelectObjects);
             mnuBtnSelectObjects.Content = "Select Objects";
             mnuBtnSelectObjects.ToolTip = "Select Objects";
             mnuBtnSelectObjects.Click += MnuBtnSelectObjects_Click;
@@ -703,6 +729,7 @@ namespace ValneRa
 
             // text control
             m_textControl = new TXTextControl.WPF.TextControl();
+            m_textControl.AllowDrop = true;
             m_textControl.Changed += TextControl_Changed;
             m_textControl.HypertextLinkClicked += TextControl_HypertextLinkClicked;
             m_textControl.InputPositionChanged += TextControl_InputPositionChanged;

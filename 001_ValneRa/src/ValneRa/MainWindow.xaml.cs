@@ -237,7 +237,7 @@ namespace ValneRa
 			// The document is marked dirty only when the dialog is confirmed. Cancelling leaves
 			// the dirty state untouched.
 			if (m_textControl.FontDialog() == TXTextControl.WPF.DialogResult.OK)
-				m_fileHandler.IsDocumentDirty = true;
+				m_fileHandler.DocumentDirty = true;
 		}
 
 		/// <summary>
@@ -246,7 +246,7 @@ namespace ValneRa
 		private void MnuFormat_Paragraph_Click(object sender, RoutedEventArgs e)
 		{
 			if (m_textControl.ParagraphFormatDialog() == TXTextControl.WPF.DialogResult.OK)
-				m_fileHandler.IsDocumentDirty = true;
+				m_fileHandler.DocumentDirty = true;
 		}
 
 		/// <summary>
@@ -325,7 +325,7 @@ namespace ValneRa
 		private void MnuFormat_List_Attributes_Click(object sender, RoutedEventArgs e)
 		{
 			if (m_textControl.ListFormatDialog() == TXTextControl.WPF.DialogResult.OK)
-				m_fileHandler.IsDocumentDirty = true;
+				m_fileHandler.DocumentDirty = true;
 		}
 
 		/// <summary>
@@ -467,7 +467,7 @@ namespace ValneRa
 		private void MnuFormat_Styles_Click(object sender, RoutedEventArgs e)
 		{
 			if (m_textControl.FormattingStylesDialog() == TXTextControl.WPF.DialogResult.OK)
-				m_fileHandler.IsDocumentDirty = true;
+				m_fileHandler.DocumentDirty = true;
 		}
 
 		/// <summary>
@@ -476,7 +476,7 @@ namespace ValneRa
 		private void MnuFormat_Image_Click(object sender, RoutedEventArgs e)
 		{
 			if (m_textControl.ImageAttributesDialog() == TXTextControl.WPF.DialogResult.OK)
-				m_fileHandler.IsDocumentDirty = true;
+				m_fileHandler.DocumentDirty = true;
 		}
 
 		/// <summary>
@@ -487,7 +487,7 @@ namespace ValneRa
 			try
 			{
 				if (m_textControl.TextFrameAttributesDialog() == TXTextControl.WPF.DialogResult.OK)
-					m_fileHandler.IsDocumentDirty = true;
+					m_fileHandler.DocumentDirty = true;
 			}
 			catch (LicenseLevelException)
 			{
@@ -597,7 +597,7 @@ namespace ValneRa
 			try
 			{
 				if (m_textControl.DrawingLayoutDialog() == TXTextControl.WPF.DialogResult.OK)
-					m_fileHandler.IsDocumentDirty = true;
+					m_fileHandler.DocumentDirty = true;
 			}
 			catch (LicenseLevelException ex)
 			{
@@ -685,7 +685,7 @@ namespace ValneRa
 		private void MnuTable_Insert_Table_Click(object sender, RoutedEventArgs e)
 		{
 		  if (m_textControl.Tables.Add())
-			 m_fileHandler.IsDocumentDirty = true;
+			 m_fileHandler.DocumentDirty = true;
 		}
 
 		/// <summary>
