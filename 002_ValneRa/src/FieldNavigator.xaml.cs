@@ -128,7 +128,7 @@ namespace ValneRa
                 FieldNavTreeItemViewModel itemBlock = new FieldNavTreeItemViewModel(
                     block.Name, block, m_blockImage);
 
-                block.AddTo(itemBlock, m_fieldImage, m_blockImage);
+                block.AddTo(itemBlock, m_blockImage, m_fieldImage);
                 m_blocks.Add(itemBlock);
             }
         }
@@ -456,7 +456,7 @@ namespace ValneRa
             {
                 try
                 {
-                    blocks.AddRange(textControl.GetMergeBlocksFlattened());
+                    blocks = MergeBlock.GetMergeBlocksFlattened(textControl);
                 }
                 catch (Exception ex)
                 {
@@ -470,9 +470,9 @@ namespace ValneRa
             // add fields that are not part of a MergeBlock
             foreach (var applicationField in textControl.ApplicationFields)
             {
-                if (!applicationField.IsInside(blocks))
+                if (!MergeBlock.IsInside(applicationField, blocks))
                 {
-                    MergeField field = applicationField.ToFieldAdapter();
+                    MergeField field = MergeBlock.MakeAdapterFrom(applicationField);
 
                     if (field != null)
                     {

@@ -13,7 +13,7 @@ namespace ValneRa
 	/// blocks.
 	/// </summary>
 	[DebuggerDisplay("Name: {Name}, Start: {Start}, End: {End}")]
-	class MergeBlock
+	public class MergeBlock
 	{
 		#region Fields
 		public const string NamePrefix = "txmb_";
@@ -140,7 +140,7 @@ namespace ValneRa
 
 		public static IComparer<MergeBlock> SortLength
 		{
-			get { return new MergeBlockLengthComparer(); }
+			get { return new MergeBlockComparer(); }
 		}
 
 		public static IComparer<MergeBlock> SortPosition
@@ -151,6 +151,20 @@ namespace ValneRa
 		public TXTextControl.SubTextPart SubTextPart
 		{ 
 			get { return _subTextPart; }
+		}
+
+		/// <summary>
+		/// The legacy markers of this block: the document targets named LegacyStartPrefix or
+		/// LegacyEndPrefix plus Name in any casing, or null when the document has none.
+		/// </summary>
+		public TXTextControl.DocumentTarget StartMarker
+		{
+			get { return FindLegacyMarker(LegacyStartPrefix + Name); }
+		}
+
+		public TXTextControl.DocumentTarget EndMarker
+		{
+			get { return FindLegacyMarker(LegacyEndPrefix + Name); }
 		}
 		#endregion
 
@@ -307,6 +321,16 @@ namespace ValneRa
 				if (!IsInside(field.ApplicationField, _children))
 					_fields.Add(field);
 			}
+		}
+
+		TXTextControl.DocumentTarget FindLegacyMarker(string targetName)
+		{
+			foreach (TXTextControl.DocumentTarget target in _textControl.DocumentTargets)
+			{
+				if (string.Equals(target.TargetName, targetName, StringComparison.OrdinalIgnoreCase))
+					return target;
+			}
+			return null;
 		}
 
 		bool Contains(int nTextPos)

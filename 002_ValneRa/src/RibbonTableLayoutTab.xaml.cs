@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 using Microsoft.Win32;
 using System.Linq;
 using System.Collections.Generic;
@@ -232,52 +232,52 @@ namespace ValneRa
                 switch( strParam )
                 {
                     case "TL":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Top;
-                        pf.Alignment = HorizontalAlignment.Left;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Top;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Left;
                         break;
                     case "TC":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Top;
-                        pf.Alignment = HorizontalAlignment.Center;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Top;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Center;
                         break;
                     case "TR":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Top;
-                        pf.Alignment = HorizontalAlignment.Right;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Top;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Right;
                         break;
                     case "TJ":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Top;
-                        pf.Alignment = HorizontalAlignment.Justify;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Top;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Justify;
                         break;
                     case "CL":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Center;
-                        pf.Alignment = HorizontalAlignment.Left;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Center;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Left;
                         break;
                     case "CC":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Center;
-                        pf.Alignment = HorizontalAlignment.Center;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Center;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Center;
                         break;
                     case "CR":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Center;
-                        pf.Alignment = HorizontalAlignment.Right;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Center;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Right;
                         break;
                     case "CJ":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Center;
-                        pf.Alignment = HorizontalAlignment.Justify;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Center;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Justify;
                         break;
                     case "BL":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Bottom;
-                        pf.Alignment = HorizontalAlignment.Left;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Bottom;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Left;
                         break;
                     case "BC":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Bottom;
-                        pf.Alignment = HorizontalAlignment.Center;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Bottom;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Center;
                         break;
                     case "BR":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Bottom;
-                        pf.Alignment = HorizontalAlignment.Right;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Bottom;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Right;
                         break;
                     case "BJ":
-                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = VerticalAlignment.Bottom;
-                        pf.Alignment = HorizontalAlignment.Justify;
+                        tbl.Cells.GetItem().CellFormat.VerticalAlignment = TXTextControl.VerticalAlignment.Bottom;
+                        pf.Alignment = TXTextControl.HorizontalAlignment.Justify;
                         break;
                 }
             }
@@ -319,53 +319,53 @@ namespace ValneRa
                 // leaves the current check as it is.
                 switch (cell.CellFormat.VerticalAlignment )
                 {
-                    case VerticalAlignment.Top:
+                    case TXTextControl.VerticalAlignment.Top:
                         switch (TextControlInstance.Selection.ParagraphFormat.Alignment)
                         {
-                            case HorizontalAlignment.Left:
+                            case TXTextControl.HorizontalAlignment.Left:
                                 TableCellAlignRadioBtnTL.IsChecked = true;
                                 break;
-                            case HorizontalAlignment.Center:
+                            case TXTextControl.HorizontalAlignment.Center:
                                 TableCellAlignRadioBtnTC.IsChecked = true;
                                 break;
-                            case HorizontalAlignment.Right:
+                            case TXTextControl.HorizontalAlignment.Right:
                                 TableCellAlignRadioBtnTR.IsChecked = true;
                                 break;
-                            case HorizontalAlignment.Justify:
+                            case TXTextControl.HorizontalAlignment.Justify:
                                 TableCellAlignRadioBtnTJ.IsChecked = true;
                                 break;
                         }
                         break;
-                    case VerticalAlignment.Center:
+                    case TXTextControl.VerticalAlignment.Center:
                         switch (TextControlInstance.Selection.ParagraphFormat.Alignment)
                         {
-                            case HorizontalAlignment.Left:
+                            case TXTextControl.HorizontalAlignment.Left:
                                 TableCellAlignRadioBtnCL.IsChecked = true;
                                 break;
-                            case HorizontalAlignment.Center:
+                            case TXTextControl.HorizontalAlignment.Center:
                                 TableCellAlignRadioBtnCC.IsChecked = true;
                                 break;
-                            case HorizontalAlignment.Right:
+                            case TXTextControl.HorizontalAlignment.Right:
                                 TableCellAlignRadioBtnCR.IsChecked = true;
                                 break;
-                            case HorizontalAlignment.Justify:
+                            case TXTextControl.HorizontalAlignment.Justify:
                                 TableCellAlignRadioBtnCJ.IsChecked = true;
                                 break;
                         }
                         break;
-                    case VerticalAlignment.Bottom:
+                    case TXTextControl.VerticalAlignment.Bottom:
                         switch (TextControlInstance.Selection.ParagraphFormat.Alignment)
                         {
-                            case HorizontalAlignment.Left:
+                            case TXTextControl.HorizontalAlignment.Left:
                                 TableCellAlignRadioBtnBL.IsChecked = true;
                                 break;
-                            case HorizontalAlignment.Center:
+                            case TXTextControl.HorizontalAlignment.Center:
                                 TableCellAlignRadioBtnBC.IsChecked = true;
                                 break;
-                            case HorizontalAlignment.Right:
+                            case TXTextControl.HorizontalAlignment.Right:
                                 TableCellAlignRadioBtnBR.IsChecked = true;
                                 break;
-                            case HorizontalAlignment.Justify:
+                            case TXTextControl.HorizontalAlignment.Justify:
                                 TableCellAlignRadioBtnBJ.IsChecked = true;
                                 break;
                         }
