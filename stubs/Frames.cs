@@ -13,8 +13,6 @@ namespace TXTextControl
 
         public int ID { get; set; }
 
-        public string Name { get; set; } = "";
-
         /// <summary>
         /// Moves the frame within the z-order of its collection (the list order, back to front);
         /// in front of or behind the text changes the insertion mode's text bits.
@@ -112,5 +110,13 @@ namespace TXTextControl.WPF.Drawing
 {
     public class TXDrawingControl
     {
+        /// <summary>The types of the shapes drawn, in order (e.g. "Rectangle", "Star5").</summary>
+        internal System.Collections.Generic.List<string> Shapes { get; } = new System.Collections.Generic.List<string>();
+
+        /// <summary>Draws a shape of the type.</summary>
+        public void AddShape(string shapeType)
+        {
+            Shapes.Add(shapeType);
+        }
     }
 }
