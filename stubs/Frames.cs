@@ -13,6 +13,8 @@ namespace TXTextControl
 
         public int ID { get; set; }
 
+        public string Name { get; set; } = "";
+
         /// <summary>
         /// Moves the frame within the z-order of its collection (the list order, back to front);
         /// in front of or behind the text changes the insertion mode's text bits.
