@@ -3,7 +3,6 @@
 // input position or null; enumerating goes over a copy, so callers may remove items meanwhile.
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace TXTextControl
 {
@@ -213,11 +212,6 @@ namespace TXTextControl
             _list = new ItemList<FormField>(textControl);
         }
 
-        public bool CanAdd
-        {
-            get { return _list.CanAdd; }
-        }
-
         public FormField GetItem()
         {
             return _list.GetItem();
@@ -244,7 +238,6 @@ namespace TXTextControl
         }
     }
 
-    /// <summary>All text fields of the document, tables of contents among them.</summary>
     public class TextFieldCollection : IEnumerable<TextField>
     {
         private readonly ItemList<TextField> _list;
@@ -252,22 +245,6 @@ namespace TXTextControl
         internal TextFieldCollection(WPF.TextControl textControl)
         {
             _list = new ItemList<TextField>(textControl);
-        }
-
-        internal ItemList<TextField> List
-        {
-            get { return _list; }
-        }
-
-        public TextField GetItem()
-        {
-            return _list.GetItem();
-        }
-
-        /// <summary>Adds the field at the input position.</summary>
-        public void Add(TextField textField)
-        {
-            _list.AddAt(textField);
         }
 
         /// <summary>
@@ -289,30 +266,18 @@ namespace TXTextControl
         }
     }
 
-    /// <summary>The tables of contents among the document's text fields.</summary>
     public class TextTargetFieldCollection : IEnumerable<TextTargetField>
     {
-        private readonly WPF.TextControl _textControl;
+        private readonly ItemList<TextTargetField> _list;
 
         internal TextTargetFieldCollection(WPF.TextControl textControl)
         {
-            _textControl = textControl;
-        }
-
-        public TextTargetField GetItem()
-        {
-            return _textControl.TextFields.List.GetItem<TextTargetField>();
-        }
-
-        /// <summary>Adds the table of contents at the input position.</summary>
-        public void Add(TextTargetField textTargetField)
-        {
-            _textControl.TextFields.Add(textTargetField);
+            _list = new ItemList<TextTargetField>(textControl);
         }
 
         public IEnumerator<TextTargetField> GetEnumerator()
         {
-            return new List<TextField>(_textControl.TextFields.List).OfType<TextTargetField>().GetEnumerator();
+            return _list.Snapshot();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -321,28 +286,18 @@ namespace TXTextControl
         }
     }
 
-    public class TextTargetCollection : IEnumerable<TextTarget>
+    public class TextTargetCollection
     {
-        private readonly ItemList<TextTarget> _list;
+        private readonly ItemList<TextField> _list;
 
         internal TextTargetCollection(WPF.TextControl textControl)
         {
-            _list = new ItemList<TextTarget>(textControl);
+            _list = new ItemList<TextField>(textControl);
         }
 
         public int Count
         {
             get { return _list.Count; }
-        }
-
-        public IEnumerator<TextTarget> GetEnumerator()
-        {
-            return _list.Snapshot();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 
@@ -411,6 +366,25 @@ namespace TXTextControl
             if (region != null)
                 _list.Remove(region);
             return region;
+        }
+
+        /// <summary>Whether a region of everyone ("") or of one of the users holds the range.</summary>
+        internal bool Contains(int start, int length, string[] users)
+        {
+            return _list.Exists(item => (item.User == "" || System.Array.IndexOf(users, item.User) >= 0)
+                && ((IPlaced)item).Start <= start && start + length <= ((IPlaced)item).Start + ((IPlaced)item).Length);
+        }
+
+        /// <summary>Moves the regions over an edit; text typed at a region's edge joins it.</summary>
+        internal void Adjust(int at, int removed, int inserted)
+        {
+            foreach (IPlaced item in _list)
+            {
+                int start = item.Start;
+                int length = item.Length;
+                TextRange.Adjust(ref start, ref length, at, removed, inserted, true);
+                item.Place(null, start, length);
+            }
         }
     }
 }

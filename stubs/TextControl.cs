@@ -91,13 +91,27 @@ namespace TXTextControl.WPF
 
         public NonprintingCharacters NonprintingCharacters { get; } = new NonprintingCharacters();
 
-        // The stand-in's document is always editable.
-        public bool CanEdit { get { return true; } }
-        public bool CanCharacterFormat { get { return CanEdit; } }
-        public bool CanParagraphFormat { get { return CanEdit; } }
-        public bool CanStyleFormat { get { return CanEdit; } }
+        /// <summary>
+        /// Whether the selection may be edited: not in a read-only document; in a form field as its
+        /// permission says; in a protected document only within an editable region of everyone ("")
+        /// or of one of the UserNames.
+        /// </summary>
+        public bool CanEdit
+        {
+            get
+            {
+                if (DocumentPermissions.ReadOnly)
+                    return false;
+                if (FormFields.GetItem() != null)
+                    return DocumentPermissions.AllowEditingFormFields;
+                return !IsDocumentProtected || EditableRegions.Contains(_selection.Start, _selection.Length, UserNames);
+            }
+        }
+        public bool CanCharacterFormat { get { return CanEdit && DocumentPermissions.AllowFormatting; } }
+        public bool CanParagraphFormat { get { return CanEdit && DocumentPermissions.AllowFormatting; } }
+        public bool CanStyleFormat { get { return CanEdit && DocumentPermissions.AllowFormattingStyles; } }
         public bool CanTableFormat { get { return Tables.GetItem() != null; } }
-        public bool CanCopy { get { return _selection.Length > 0; } }
+        public bool CanCopy { get { return _selection.Length > 0 && DocumentPermissions.AllowCopy; } }
         public bool CanPaste { get { return Clipboard.ContainsText(); } }
         public bool CanUndo { get { return _undo.Count > 0; } }
         public bool CanRedo { get { return _redo.Count > 0; } }
@@ -119,6 +133,14 @@ namespace TXTextControl.WPF
         public bool IsFormulaCalculationEnabled { get; set; }
         public FormulaReferenceStyle FormulaReferenceStyle { get; set; } = FormulaReferenceStyle.A1;
         public bool SelectObjects { get; set; }
+
+        // The document's permissions, protection, the users whose editable regions are open to
+        // editing when it is protected, and its tracked changes.
+        public DocumentPermissions DocumentPermissions { get; private set; }
+        public bool IsDocumentProtected { get; set; }
+        public string[] UserNames { get; set; }
+        public bool IsTrackChangesEnabled { get; set; }
+        public TrackedChangeCollection TrackedChanges { get; private set; }
 
         /// <summary>The lowest licence level has no application fields.</summary>
         public ApplicationFieldCollection ApplicationFields
@@ -262,7 +284,6 @@ namespace TXTextControl.WPF
         public DialogResult TableFormatDialog() { return DialogResult.Cancel; }
         public DialogResult TableFormatDialog(int tabIndex) { return DialogResult.Cancel; }
         public void LanguageDialog() { }
-        public DialogResult SymbolDialog() { return DialogResult.Cancel; }
         public void SpellCheckDialog() { }
         public void ManageConditionalInstructionsDialog() { }
         public void Find() { }
@@ -378,16 +399,41 @@ namespace TXTextControl.WPF
             TextTargets = new TextTargetCollection(this);
             SubTextParts = new SubTextPartCollection(this);
             EditableRegions = new EditableRegionCollection(this);
+            DocumentPermissions = new DocumentPermissions();
+            IsDocumentProtected = false;
+            UserNames = new string[0];
+            IsTrackChangesEnabled = false;
+            TrackedChanges = new TrackedChangeCollection(this);
             SetText(text, 0);
         }
 
         /// <summary>Replaces the selection with the text as one step that Undo takes back.</summary>
         internal void ReplaceSelection(string text, string actionName)
         {
+            if (!CanEdit)
+                return;
             int start = _selection.Start;
             _undo.Push((actionName, _text));
             _redo.Clear();
-            SetText(_text.Remove(start, _selection.Length).Insert(start, text), start + text.Length);
+            // While changes are tracked, the selected text stays (marked deleted) and the new text follows it.
+            int at = IsTrackChangesEnabled ? start + _selection.Length : start;
+            int removed = IsTrackChangesEnabled ? 0 : _selection.Length;
+            EditableRegions.Adjust(at, removed, text.Length);
+            TrackedChanges.Adjust(at, removed, text.Length);
+            int caret = IsTrackChangesEnabled ? TrackedChanges.Record(start, _selection.Length, at, text.Length) : start + text.Length;
+            SetText(_text.Remove(at, removed).Insert(at, text), caret);
+        }
+
+        /// <summary>Removes text, untracked, as one step that Undo takes back: accepting a deletion or rejecting an insertion.</summary>
+        internal void RemoveText(int start, int length, string actionName)
+        {
+            start = Math.Min(start, _text.Length);
+            length = Math.Min(length, _text.Length - start);
+            _undo.Push((actionName, _text));
+            _redo.Clear();
+            EditableRegions.Adjust(start, length, 0);
+            TrackedChanges.Adjust(start, length, 0);
+            SetText(_text.Remove(start, length), start);
         }
 
         /// <summary>Takes the last step off one stack, keeps the current text on the other and returns the step's text.</summary>
