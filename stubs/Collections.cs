@@ -3,6 +3,7 @@
 // input position or null; enumerating goes over a copy, so callers may remove items meanwhile.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace TXTextControl
 {
@@ -212,6 +213,11 @@ namespace TXTextControl
             _list = new ItemList<FormField>(textControl);
         }
 
+        public bool CanAdd
+        {
+            get { return _list.CanAdd; }
+        }
+
         public FormField GetItem()
         {
             return _list.GetItem();
@@ -238,6 +244,7 @@ namespace TXTextControl
         }
     }
 
+    /// <summary>All text fields of the document, tables of contents among them.</summary>
     public class TextFieldCollection : IEnumerable<TextField>
     {
         private readonly ItemList<TextField> _list;
@@ -245,6 +252,22 @@ namespace TXTextControl
         internal TextFieldCollection(WPF.TextControl textControl)
         {
             _list = new ItemList<TextField>(textControl);
+        }
+
+        internal ItemList<TextField> List
+        {
+            get { return _list; }
+        }
+
+        public TextField GetItem()
+        {
+            return _list.GetItem();
+        }
+
+        /// <summary>Adds the field at the input position.</summary>
+        public void Add(TextField textField)
+        {
+            _list.AddAt(textField);
         }
 
         /// <summary>
@@ -266,18 +289,30 @@ namespace TXTextControl
         }
     }
 
+    /// <summary>The tables of contents among the document's text fields.</summary>
     public class TextTargetFieldCollection : IEnumerable<TextTargetField>
     {
-        private readonly ItemList<TextTargetField> _list;
+        private readonly WPF.TextControl _textControl;
 
         internal TextTargetFieldCollection(WPF.TextControl textControl)
         {
-            _list = new ItemList<TextTargetField>(textControl);
+            _textControl = textControl;
+        }
+
+        public TextTargetField GetItem()
+        {
+            return _textControl.TextFields.List.GetItem<TextTargetField>();
+        }
+
+        /// <summary>Adds the table of contents at the input position.</summary>
+        public void Add(TextTargetField textTargetField)
+        {
+            _textControl.TextFields.Add(textTargetField);
         }
 
         public IEnumerator<TextTargetField> GetEnumerator()
         {
-            return _list.Snapshot();
+            return new List<TextField>(_textControl.TextFields.List).OfType<TextTargetField>().GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -286,18 +321,28 @@ namespace TXTextControl
         }
     }
 
-    public class TextTargetCollection
+    public class TextTargetCollection : IEnumerable<TextTarget>
     {
-        private readonly ItemList<TextField> _list;
+        private readonly ItemList<TextTarget> _list;
 
         internal TextTargetCollection(WPF.TextControl textControl)
         {
-            _list = new ItemList<TextField>(textControl);
+            _list = new ItemList<TextTarget>(textControl);
         }
 
         public int Count
         {
             get { return _list.Count; }
+        }
+
+        public IEnumerator<TextTarget> GetEnumerator()
+        {
+            return _list.Snapshot();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 

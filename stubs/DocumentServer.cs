@@ -120,6 +120,22 @@ namespace TXTextControl.DocumentServer.Fields
         }
     }
 
+    public class NextField : FieldAdapter
+    {
+        public NextField()
+            : base("NEXT")
+        {
+        }
+    }
+
+    public class NextIfField : FieldAdapter
+    {
+        public NextIfField()
+            : base("NEXTIF")
+        {
+        }
+    }
+
     public class IncludeText : FieldAdapter
     {
         public IncludeText()

@@ -46,7 +46,28 @@ namespace TXTextControl
         }
     }
 
+    /// <summary>A table of contents: it lists the document's headings.</summary>
     public class TextTargetField : TextField
+    {
+        /// <summary>How many heading levels it lists, from the top.</summary>
+        public int NumberOfLevels { get; set; } = 3;
+
+        public bool ShowPageNumbers { get; set; } = true;
+    }
+
+    /// <summary>A named part of the text that a table of contents can list.</summary>
+    public class TextTarget : TextField
+    {
+        public TextTarget(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; set; }
+    }
+
+    /// <summary>The number of the page it stands on.</summary>
+    public class PageNumberField : TextField
     {
     }
 
@@ -156,16 +177,25 @@ namespace TXTextControl
         {
             EmptyWidth = emptyWidth;
         }
+
+        /// <summary>The text the field shows while no date is picked.</summary>
+        public string PlaceholderText { get; set; } = "";
     }
 
     public class CheckFormField : FormField
     {
-        public char CheckedCharacter { get; set; }
+        public char CheckedCharacter { get; set; } = '\u2612';
 
-        public char UncheckedCharacter { get; set; }
+        public char UncheckedCharacter { get; set; } = '\u2610';
     }
 
     public class TextFormField : FormField
     {
+        public TextFormField(int emptyWidth)
+        {
+            EmptyWidth = emptyWidth;
+        }
+
+        public string Text { get; set; } = "";
     }
 }

@@ -112,5 +112,13 @@ namespace TXTextControl.WPF.Drawing
 {
     public class TXDrawingControl
     {
+        /// <summary>The types of the shapes drawn, in order (e.g. "Rectangle", "Star5").</summary>
+        internal System.Collections.Generic.List<string> Shapes { get; } = new System.Collections.Generic.List<string>();
+
+        /// <summary>Draws a shape of the type.</summary>
+        public void AddShape(string shapeType)
+        {
+            Shapes.Add(shapeType);
+        }
     }
 }

@@ -39,8 +39,14 @@ namespace TXTextControl
         /// <summary>The item at the input position (Start &lt;= position &lt;= Start + Length), or null.</summary>
         internal T GetItem()
         {
+            return GetItem<T>();
+        }
+
+        /// <summary>The item of that type at the input position, or null.</summary>
+        internal TItem GetItem<TItem>() where TItem : class, T
+        {
             int position = TextControl == null ? 0 : TextControl.CaretPosition;
-            return Find(item => item.Start <= position && position <= item.Start + item.Length);
+            return (TItem)Find(item => item is TItem && item.Start <= position && position <= item.Start + item.Length);
         }
 
         /// <summary>Adds the item at a text position; a negative one means the input position.</summary>

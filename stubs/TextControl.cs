@@ -284,6 +284,7 @@ namespace TXTextControl.WPF
         public DialogResult TableFormatDialog() { return DialogResult.Cancel; }
         public DialogResult TableFormatDialog(int tabIndex) { return DialogResult.Cancel; }
         public void LanguageDialog() { }
+        public DialogResult SymbolDialog() { return DialogResult.Cancel; }
         public void SpellCheckDialog() { }
         public void ManageConditionalInstructionsDialog() { }
         public void Find() { }
