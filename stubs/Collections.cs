@@ -147,6 +147,12 @@ namespace TXTextControl
         {
             return _list.GetItem();
         }
+
+        /// <summary>Puts the link's text in place of the selection, with the link over it.</summary>
+        public void Add(HypertextLink hypertextLink)
+        {
+            _list.AddText(hypertextLink, hypertextLink.Text, "Insert Hyperlink");
+        }
     }
 
     public class DocumentLinkCollection
@@ -161,6 +167,12 @@ namespace TXTextControl
         public DocumentLink GetItem()
         {
             return _list.GetItem();
+        }
+
+        /// <summary>Puts the link's text in place of the selection, with the link over it.</summary>
+        public void Add(DocumentLink documentLink)
+        {
+            _list.AddText(documentLink, documentLink.Text, "Insert Hyperlink");
         }
     }
 

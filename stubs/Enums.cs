@@ -144,6 +144,19 @@ namespace TXTextControl
         PlainText
     }
 
+    public enum BreakKind
+    {
+        TextBreak,
+        PageBreak,
+        ColumnBreak
+    }
+
+    public enum SectionBreakKind
+    {
+        BeginAtNewLine,
+        BeginAtNewPage
+    }
+
     public enum CssSaveMode
     {
         None,

@@ -146,11 +146,27 @@ namespace TXTextControl
 
     public class HypertextLink : TextField
     {
+        public HypertextLink(string text, string target)
+        {
+            Text = text;
+            Target = target;
+        }
+
+        public string Text { get; }
+
         public string Target { get; internal set; } = "";
     }
 
     public class DocumentLink : TextField
     {
+        public DocumentLink(string text, DocumentTarget documentTarget)
+        {
+            Text = text;
+            DocumentTarget = documentTarget;
+        }
+
+        public string Text { get; }
+
         public DocumentTarget DocumentTarget { get; internal set; }
     }
 

@@ -58,6 +58,14 @@ namespace TXTextControl
             Add(item);
         }
 
+        /// <summary>Puts the text in place of the selection and adds the item over it.</summary>
+        internal void AddText(T item, string text, string actionName)
+        {
+            int start = TextControl.Selection.Start;
+            TextControl.ReplaceSelection(text, actionName);
+            AddAt(item, start, text.Length);
+        }
+
         /// <summary>A copy to enumerate, so that callers may remove items meanwhile.</summary>
         internal IEnumerator<T> Snapshot()
         {

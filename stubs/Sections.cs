@@ -7,11 +7,23 @@ namespace TXTextControl
 {
     public class SectionCollection
     {
+        private readonly WPF.TextControl _textControl;
         private readonly Section _section;
 
         internal SectionCollection(WPF.TextControl textControl)
         {
+            _textControl = textControl;
             _section = new Section(textControl, 1);
+        }
+
+        /// <summary>
+        /// Starts a new section at the input position. The stand-in keeps one section, so the
+        /// break is a line break or a form feed (new page) in its text.
+        /// </summary>
+        public bool Add(SectionBreakKind sectionBreakKind)
+        {
+            _textControl.ReplaceSelection(sectionBreakKind == SectionBreakKind.BeginAtNewPage ? "\f" : "\n", "Insert Section Break");
+            return true;
         }
 
         /// <summary>The section at the input position: the document's only one.</summary>

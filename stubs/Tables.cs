@@ -37,6 +37,15 @@ namespace TXTextControl
             return true;
         }
 
+        /// <summary>Adds a table of that many rows and columns at the input position.</summary>
+        public bool Add(int rows, int columns)
+        {
+            if (!CanAdd)
+                return false;
+            List.AddAt(new Table(rows, columns));
+            return true;
+        }
+
         /// <summary>Removes the table at the input position.</summary>
         public void Remove()
         {

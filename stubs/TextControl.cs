@@ -193,6 +193,15 @@ namespace TXTextControl.WPF
             Save(path, streamType);
         }
 
+        /// <summary>
+        /// A text break is a line break in the stand-in's text; page and column breaks are form
+        /// feeds, as it lays out no pages or columns.
+        /// </summary>
+        public void InsertBreak(BreakKind breakKind)
+        {
+            ReplaceSelection(breakKind == BreakKind.TextBreak ? "\n" : "\f", "Insert Break");
+        }
+
         public void ResetContents()
         {
             NewDocument("");

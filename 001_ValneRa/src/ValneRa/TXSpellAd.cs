@@ -41,7 +41,7 @@ namespace ValneRa
                 string url = _hyperLink.NavigateUri.ToString();
                 // Process.Start with a plain URL relies on the shell to open the default browser;
                 // in a WPF window a Hyperlink does not navigate by itself.
-                Process.Start(new ProcessStartInfo(url));
+                Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
                 // Marking the event handled stops any further navigation attempt after the browser
                 // is launched.
                 e.Handled = true;

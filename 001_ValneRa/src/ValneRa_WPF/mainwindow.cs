@@ -102,8 +102,8 @@ namespace ValneRa_WPF
                     return;
             }
 
-            // The document is marked dirty once the window has loaded.
-            _fileHandler.DocumentDirty = true;
+            // A fresh document starts clean once the window has loaded.
+            _fileHandler.DocumentDirty = false;
             this.Title = ProductName;
             // The About item and the window title both use the product name from the assembly.
             this.MenuHelp_About.Header = "About " + ProductName + "…";
@@ -143,7 +143,7 @@ namespace ValneRa_WPF
 
             try
             {
-                System.Diagnostics.Process.Start(strTarget);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(strTarget) { UseShellExecute = true });
             }
             catch (Exception ex)
             {
@@ -1531,7 +1531,7 @@ namespace ValneRa_WPF
                     return;
                 String strTargetName = oTarget.Name;
                 // The name is changed only when the input box is confirmed.
-                if (InputBox.ShowInputBox("Enter a name for this target:", ref strTargetName) == true)
+                if (InputBoxDialog.ShowInputBox("Enter a name for this target:", ref strTargetName, this) == true)
                     oTarget.Name = strTargetName;
             }
             catch (System.Exception ex)
@@ -1970,7 +1970,7 @@ namespace ValneRa_WPF
                 _textControl.DocumentTargets.GetItem();  // Throws exception if nothing is selected
                 // The target is created only on confirm. The name may be whatever the box returns,
                 // including empty.
-                if (InputBox.ShowInputBox("Target name:", ref StrTargetName) == true)
+                if (InputBoxDialog.ShowInputBox("Target name:", ref StrTargetName, this) == true)
                 {
                     TXTextControl.DocumentTarget oDocTarget = new DocumentTarget(StrTargetName);
                     _textControl.DocumentTargets.Add(oDocTarget);
@@ -2398,8 +2398,7 @@ namespace ValneRa_WPF
             }
             else
             {
-                TXSpellAd ad = new TXSpellAd();
-                ad.ShowDialog();
+                TXSpellAd.ShowModal(this);
             }
         }
 
