@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows;
@@ -246,22 +245,6 @@ namespace ValneRa
 			return true;
 		}
 
-		/// <summary>
-		/// Returns the first of the fields whose range holds the input position, or null. The end
-		/// test is inclusive, as in the context menu's field handlers.
-		/// </summary>
-		private TextField GetFieldAtInputPosition(IEnumerable<TextField> fields)
-		{
-			int position = m_textControl.CaretPosition;
-
-			foreach (TextField field in fields)
-			{
-				if (position >= field.Start && position <= field.Start + field.Length)
-					return field;
-			}
-			return null;
-		}
-
 		#endregion
 
 		#region Window and text control events
@@ -340,9 +323,9 @@ namespace ValneRa
 		{
 			// The field items act on the form fields, text fields and tables of contents at the
 			// input position, so they show only when there is one.
-			bool inField = GetFieldAtInputPosition(m_textControl.FormFields) != null
-				|| GetFieldAtInputPosition(m_textControl.TextFields) != null
-				|| GetFieldAtInputPosition(m_textControl.TextTargetFields) != null;
+			bool inField = m_textControl.FormFields.GetItem() != null
+				|| m_textControl.TextFields.GetItem() != null
+				|| m_textControl.TextTargetFields.GetItem() != null;
 
 			foreach (Control item in m_contextMenuFieldItems)
 				item.Visibility = inField ? Visibility.Visible : Visibility.Collapsed;
@@ -470,7 +453,7 @@ namespace ValneRa
 			// table of contents.
 			mnuEdit_Hyperlink.IsEnabled = m_textControl.HypertextLinks.GetItem() != null || m_textControl.DocumentLinks.GetItem() != null;
 			mnuEdit_Target.IsEnabled = m_textControl.DocumentTargets.GetItem() != null;
-			mnuEdit_TableOfContents.IsEnabled = GetFieldAtInputPosition(m_textControl.TextTargetFields) != null;
+			mnuEdit_TableOfContents.IsEnabled = m_textControl.TextTargetFields.GetItem() != null;
 		}
 
 		#endregion
