@@ -34,6 +34,10 @@ namespace ValneRa
         private readonly MainWindow m_owner;
         private readonly TXTextControl.WPF.TextControl m_textControl;
         private bool m_documentDirty;
+        private string m_documentFileName = "";
+        // The name before the last change: callers clear or set the name before FileOpen, which
+        // gives it back when the user cancels or the file can't be read.
+        private string m_previousFileName = "";
 
         public FileHandler(MainWindow owner, TXTextControl.WPF.TextControl textControl)
         {
@@ -59,7 +63,11 @@ namespace ValneRa
         /// <summary>
         /// The path of the document; "" while it has never been saved.
         /// </summary>
-        public string DocumentFileName { get; set; } = "";
+        public string DocumentFileName
+        {
+            get { return m_documentFileName; }
+            set { m_previousFileName = m_documentFileName; m_documentFileName = value; }
+        }
 
         public string DocumentTitle
         {
@@ -100,7 +108,7 @@ namespace ValneRa
 
         /// <summary>
         /// Opens DocumentFileName, or the file the user picks when it is "". Returns false when
-        /// the user cancels or the file can't be read; the file name is then "".
+        /// the user cancels or the file can't be read; the file name is then the one before.
         /// </summary>
         public bool FileOpen()
         {
@@ -109,7 +117,10 @@ namespace ValneRa
             {
                 fileName = AskFileToOpen();
                 if (fileName == null)
+                {
+                    DocumentFileName = m_previousFileName;
                     return false;
+                }
             }
             int format = KnownFormat(fileName);
             try
@@ -121,7 +132,7 @@ namespace ValneRa
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, MainWindow.ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
-                DocumentFileName = "";
+                DocumentFileName = m_previousFileName;
                 return false;
             }
             DocumentFileName = fileName;

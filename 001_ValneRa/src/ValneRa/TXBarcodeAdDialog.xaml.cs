@@ -96,7 +96,7 @@ namespace ValneRa
         {
             string navigateUri = _hyperLink.NavigateUri.ToString();
             // A URL passed as the file name opens in the default browser through the shell.
-            Process.Start(new ProcessStartInfo(navigateUri));
+            Process.Start(new ProcessStartInfo(navigateUri) { UseShellExecute = true });
             // Marks the navigation as done here so no other element tries to navigate.
             e.Handled = true;
         }

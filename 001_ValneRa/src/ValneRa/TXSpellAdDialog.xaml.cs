@@ -48,7 +48,7 @@ namespace ValneRa
         {
             // Relies on .NET Framework's default shell execution, so the URI opens in the default
             // browser.
-            Process.Start(new ProcessStartInfo(e.Uri.ToString()));
+            Process.Start(new ProcessStartInfo(e.Uri.ToString()) { UseShellExecute = true });
             // A plain Window has no navigation host, so the request is marked handled here.
             e.Handled = true;
         }
