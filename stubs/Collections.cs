@@ -410,8 +410,9 @@ namespace TXTextControl
         }
 
         /// <summary>
-        /// Removes the user's region that overlaps the selection (selectionOnly) or holds the
-        /// input position, and returns it; null if the user has none there.
+        /// Removes the user's region that overlaps the selection (selectionOnly: only the selected
+        /// part of it, the parts before and after stay) or the whole region that holds the input
+        /// position, and returns it; null if the user has none there.
         /// </summary>
         public EditableRegion Remove(bool selectionOnly, string user)
         {
@@ -422,6 +423,14 @@ namespace TXTextControl
                 && ((IPlaced)item).Start <= to && from <= ((IPlaced)item).Start + ((IPlaced)item).Length);
             if (region != null)
                 _list.Remove(region);
+            if (region != null && selectionOnly)
+            {
+                int start = ((IPlaced)region).Start, end = start + ((IPlaced)region).Length;
+                if (start < from)
+                    _list.AddAt(new EditableRegion(user, region.ID), start, from - start);
+                if (to < end)
+                    _list.AddAt(new EditableRegion(user, region.ID), to, end - to);
+            }
             return region;
         }
 
