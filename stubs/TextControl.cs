@@ -110,7 +110,7 @@ namespace TXTextControl.WPF
         public bool CanCharacterFormat { get { return CanEdit && DocumentPermissions.AllowFormatting; } }
         public bool CanParagraphFormat { get { return CanEdit && DocumentPermissions.AllowFormatting; } }
         public bool CanStyleFormat { get { return CanEdit && DocumentPermissions.AllowFormattingStyles; } }
-        public bool CanTableFormat { get { return Tables.GetItem() != null; } }
+        public bool CanTableFormat { get { return CanEdit && DocumentPermissions.AllowFormatting; } }
         public bool CanCopy { get { return _selection.Length > 0 && DocumentPermissions.AllowCopy; } }
         public bool CanPaste { get { return Clipboard.ContainsText(); } }
         public bool CanUndo { get { return _undo.Count > 0; } }
@@ -324,7 +324,20 @@ namespace TXTextControl.WPF
         protected override void OnContextMenuOpening(ContextMenuEventArgs e)
         {
             base.OnContextMenuOpening(e);
-            TextContextMenuOpening?.Invoke(this, EventArgs.Empty);
+            // A right click on an image or text frame at the input position is the program's to
+            // answer with its own menu; on text the control's menu opens.
+            if (ImageRightClicked != null && Images.GetItem() != null)
+            {
+                e.Handled = true;
+                ImageRightClicked(this, new ImageEventArgs());
+            }
+            else if (TextFrameRightClicked != null && TextFrames.GetItem() != null)
+            {
+                e.Handled = true;
+                TextFrameRightClicked(this, new TextFrameEventArgs());
+            }
+            else
+                TextContextMenuOpening?.Invoke(this, EventArgs.Empty);
         }
 
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
