@@ -255,8 +255,12 @@ namespace ValneRa
 			if (m_fileHandler.DocumentDirty)
 				e.Cancel = !FileSaveQuestion();
 
+			// A cancelled close keeps the window, and no restart waits for the next close.
 			if (e.Cancel)
+			{
+				m_restartApplication = false;
 				return;
+			}
 
 			// save application settings (recent files, flow direction)
 			Properties.Settings.Default.Save();

@@ -136,7 +136,15 @@ namespace ValneRa
 		/// </summary>
 		private void MnuInsert_File_Click(object sender, RoutedEventArgs e)
 		{
-			m_fileHandler.Insert();
+			// A file of an unknown type, or one that can't be read, is reported, not thrown.
+			try
+			{
+				m_fileHandler.Insert();
+			}
+			catch (System.Exception ex)
+			{
+				MessageBox.Show(this, ex.Message, ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
+			}
 		}
 
 		/// <summary>
