@@ -844,7 +844,7 @@ namespace ValneRa
         {
             // Shuts down the whole application, not just this window, which ends every open
             // window.
-            this.Close();
+            System.Windows.Application.Current.Shutdown();
         }
 
 

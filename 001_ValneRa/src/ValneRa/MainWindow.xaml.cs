@@ -1005,7 +1005,7 @@ namespace ValneRa
 			  // The flag is set before Shutdown so the shutdown path can see that a restart was
 			  // requested.
 			  m_restartApplication = true;
-			  Close();
+			  Application.Current.Shutdown();
 			}
 		}
 
