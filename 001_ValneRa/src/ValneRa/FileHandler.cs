@@ -212,26 +212,15 @@ namespace ValneRa
                 return;
             }
             // The open replaces the document, so unsaved changes are offered for saving first.
-            if (DocumentDirty)
+            try
             {
-                MessageBoxResult result = MessageBox.Show(string.Format(Properties.Resources.SAVE_CHANGES_TO, DocumentTitle),
-                    MainWindow.ProductName, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
-                if (result == MessageBoxResult.Cancel)
+                if (DocumentDirty && !m_owner.FileSaveQuestion())
                     return;
-                if (result == MessageBoxResult.Yes)
-                {
-                    try
-                    {
-                        FileSave();
-                    }
-                    catch (Exception ex)
-                    {
-                        MessageBox.Show(ex.Message, MainWindow.ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
-                        return;
-                    }
-                    if (DocumentFileName == "")
-                        return;
-                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, MainWindow.ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
             }
             DocumentFileName = fileName;
             FileOpen();

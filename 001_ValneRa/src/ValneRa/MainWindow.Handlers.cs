@@ -225,7 +225,7 @@ namespace ValneRa
 		/// Returns true when the caller may discard or replace the document: after No, or after Yes
 		/// with a successful save. Returns false on Cancel.
 		/// </summary>
-		private bool FileSaveQuestion()
+		internal bool FileSaveQuestion()
 		{
 			MessageBoxResult result = MessageBox.Show(this,
 				string.Format(Properties.Resources.SAVE_CHANGES_TO, m_fileHandler.DocumentTitle),

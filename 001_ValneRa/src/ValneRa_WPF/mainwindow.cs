@@ -984,7 +984,7 @@ namespace ValneRa_WPF
         /// Returns true when the caller may discard or replace the document: after No, or after Yes
         /// with a successful save. Returns false on Cancel.
         /// </summary>
-        private Boolean FileSaveQuestion()
+        internal Boolean FileSaveQuestion()
         {
             MessageBoxResult mbResult = MessageBox.Show("Save changes to " + _fileHandler.DocumentTitle + "?", "Question", MessageBoxButton.YesNoCancel);
             switch (mbResult)

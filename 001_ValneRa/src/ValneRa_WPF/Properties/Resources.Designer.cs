@@ -212,14 +212,6 @@ namespace ValneRa_WPF.Properties {
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Do you want to save the changes you made to {0}?.
-        /// </summary>
-        internal static string SAVE_CHANGES_TO {
-            get {
-                return ResourceManager.GetString("SAVE_CHANGES_TO", resourceCulture);
-            }
-        }
         
         /// <summary>
         ///   Looks up a localized string similar to Please enter a master password..
