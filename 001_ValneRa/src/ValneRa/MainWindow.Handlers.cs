@@ -431,12 +431,7 @@ namespace ValneRa
 		private void MnuFile_Options_Click(object sender, RoutedEventArgs e)
 		{
 			// No spell checker is loaded in this program, so the dialog offers no spelling options.
-			new Options(m_textControl, null, null)
-			{
-				FileHandler = m_fileHandler,
-				Owner = this,
-				FlowDirection = this.FlowDirection
-			}.ShowDialog();
+			ShowOwnedDialog(new Options(m_textControl, null, null) { FileHandler = m_fileHandler });
 		}
 
 		#endregion

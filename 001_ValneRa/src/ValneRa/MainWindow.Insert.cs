@@ -102,16 +102,6 @@ namespace ValneRa
 				m_textControl.Select(selectTextTargetDialog.SelectedTarget.Start, selectTextTargetDialog.SelectedTarget.Length);
 		}
 
-		/// <summary>
-		/// Shows the dialog over this window, in its flow direction; true when it was confirmed.
-		/// </summary>
-		private bool ShowOwnedDialog(Window dialog)
-		{
-			dialog.Owner = this;
-			dialog.FlowDirection = this.FlowDirection;
-			return dialog.ShowDialog() == true;
-		}
-
 		#endregion
 
 		#region Insert menu handling methods

@@ -71,6 +71,16 @@ namespace ValneRa
 			CommandManager.InvalidateRequerySuggested();
 		}
 
+		/// <summary>
+		/// Shows the dialog over this window, in its flow direction; true when it was confirmed.
+		/// </summary>
+		private bool ShowOwnedDialog(Window dialog)
+		{
+			dialog.Owner = this;
+			dialog.FlowDirection = this.FlowDirection;
+			return dialog.ShowDialog() == true;
+		}
+
 		private void CheckStandardVersion()
 		{
 			// Checked only once. The result and the exception message are kept for all later field

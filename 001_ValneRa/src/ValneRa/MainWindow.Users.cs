@@ -26,11 +26,7 @@ namespace ValneRa
 		/// </summary>
 		private void MnuFile_UserManagement_Click(object sender, RoutedEventArgs e)
 		{
-			new ManageUsersDialog(m_UAC)
-			{
-				Owner = this,
-				FlowDirection = this.FlowDirection
-			}.ShowDialog();
+			ShowOwnedDialog(new ManageUsersDialog(m_UAC));
 		}
 
 		/// <summary>
@@ -38,11 +34,7 @@ namespace ValneRa
 		/// </summary>
 		private void MnuFile_UserAccess_Click(object sender, RoutedEventArgs e)
 		{
-			new UserAccessDialog(m_UAC, m_textControl)
-			{
-				Owner = this,
-				FlowDirection = this.FlowDirection
-			}.ShowDialog();
+			ShowOwnedDialog(new UserAccessDialog(m_UAC, m_textControl));
 		}
 
 		/// <summary>
@@ -128,11 +120,7 @@ namespace ValneRa
 		/// </summary>
 		private void MnuEdit_Reviewing_ReviewChanges_Click(object sender, RoutedEventArgs e)
 		{
-			new TrackedChangesDialog(m_textControl)
-			{
-				Owner = this,
-				FlowDirection = this.FlowDirection
-			}.ShowDialog();
+			ShowOwnedDialog(new TrackedChangesDialog(m_textControl));
 		}
 		#endregion
 	}
