@@ -716,26 +716,40 @@ namespace ValneRa
             mnuBtnSelectObjects.Click += MnuBtnSelectObjects_Click;
             m_toolBar.Items.Add(mnuBtnSelectObjects);
 
-            // TX Text Control bars
+            // TX Text Control bars. Each is named in the window's name scope, so the text control
+            // finds it by the name that its ButtonBar, RulerBar, VerticalRulerBar or StatusBar holds.
+            NameScope.SetNameScope(this, new NameScope());
             m_buttonBar = new TXTextControl.WPF.ButtonBar();
+            m_buttonBar.Name = nameof(m_buttonBar);
+            RegisterName(m_buttonBar.Name, m_buttonBar);
             System.Windows.Controls.DockPanel.SetDock(m_buttonBar, System.Windows.Controls.Dock.Top);
             dockPanel.Children.Add(m_buttonBar);
 
             m_rulerBarHor = new TXTextControl.WPF.RulerBar();
+            m_rulerBarHor.Name = nameof(m_rulerBarHor);
+            RegisterName(m_rulerBarHor.Name, m_rulerBarHor);
             System.Windows.Controls.DockPanel.SetDock(m_rulerBarHor, System.Windows.Controls.Dock.Top);
             m_rulerBarHor.MouseRightButtonUp += RulerBarHor_MouseRightButtonUp;
             dockPanel.Children.Add(m_rulerBarHor);
 
             m_statusBar = new TXTextControl.WPF.StatusBar();
+            m_statusBar.Name = nameof(m_statusBar);
+            RegisterName(m_statusBar.Name, m_statusBar);
             System.Windows.Controls.DockPanel.SetDock(m_statusBar, System.Windows.Controls.Dock.Bottom);
             dockPanel.Children.Add(m_statusBar);
 
             m_rulerBarVert = new TXTextControl.WPF.RulerBar();
+            m_rulerBarVert.Name = nameof(m_rulerBarVert);
+            RegisterName(m_rulerBarVert.Name, m_rulerBarVert);
             System.Windows.Controls.DockPanel.SetDock(m_rulerBarVert, System.Windows.Controls.Dock.Left);
             dockPanel.Children.Add(m_rulerBarVert);
 
             // text control
             m_textControl = new TXTextControl.WPF.TextControl();
+            m_textControl.ButtonBar = m_buttonBar.Name;
+            m_textControl.RulerBar = m_rulerBarHor.Name;
+            m_textControl.VerticalRulerBar = m_rulerBarVert.Name;
+            m_textControl.StatusBar = m_statusBar.Name;
             m_textControl.AllowDrop = true;
             m_textControl.Changed += TextControl_Changed;
             m_textControl.HypertextLinkClicked += TextControl_HypertextLinkClicked;
@@ -842,9 +856,9 @@ namespace ValneRa
 
         private void ExitHandler(object sender, ExecutedRoutedEventArgs e)
         {
-            // Shuts down the whole application, not just this window, which ends every open
-            // window.
-            System.Windows.Application.Current.Shutdown();
+            // Closes the main window: Window_Closing asks to save, and unless that is cancelled
+            // the program ends with the window.
+            this.Close();
         }
 
 

@@ -31,7 +31,7 @@ namespace ValneRa
 		private float m_DPI = 96;
 
 		/// <summary>
-		/// Set by SetFlowDirectionTo before Shutdown: the program starts again as it closes.
+		/// Set by SetFlowDirectionTo before Close: the program starts again as it closes.
 		/// </summary>
 		private bool m_restartApplication;
 

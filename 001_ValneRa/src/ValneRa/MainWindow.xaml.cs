@@ -1002,10 +1002,10 @@ namespace ValneRa
 
 			if (result == MessageBoxResult.Yes)
 			{
-			  // The flag is set before Shutdown so the shutdown path can see that a restart was
-			  // requested.
+			  // The flag is set before Close so Window_Closing can see that a restart was
+			  // requested; a cancelled close drops it.
 			  m_restartApplication = true;
-			  Application.Current.Shutdown();
+			  Close();
 			}
 		}
 

@@ -46,8 +46,7 @@ namespace ValneRa
         private void Hyperlink_RequestNavigate(object sender,
             System.Windows.Navigation.RequestNavigateEventArgs e)
         {
-            // Relies on .NET Framework's default shell execution, so the URI opens in the default
-            // browser.
+            // Shell execution opens the URI in the default browser.
             Process.Start(new ProcessStartInfo(e.Uri.ToString()) { UseShellExecute = true });
             // A plain Window has no navigation host, so the request is marked handled here.
             e.Handled = true;

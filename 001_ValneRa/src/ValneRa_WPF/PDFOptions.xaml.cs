@@ -71,19 +71,19 @@ namespace ValneRa_WPF
 		}
 
 		/// <summary>
-		/// While PDF/A is unchecked both password groups stay disabled; checking it enables them
+		/// While PDF/A is checked both password groups stay disabled; unchecking it enables them
 		/// again.
 		/// </summary>
 		private void checkBoxEnablePDFA_Checked(object sender, RoutedEventArgs e)
 		{
-			this.groupBoxUserPassword.IsEnabled = true;
-			this.groupBoxPDFSecurity.IsEnabled = true;
+			this.groupBoxUserPassword.IsEnabled = false;
+			this.groupBoxPDFSecurity.IsEnabled = false;
 		}
 
 		private void checkBoxEnablePDFA_Unchecked(object sender, RoutedEventArgs e)
 		{
-			this.groupBoxUserPassword.IsEnabled = false;
-			this.groupBoxPDFSecurity.IsEnabled = false;
+			this.groupBoxUserPassword.IsEnabled = true;
+			this.groupBoxPDFSecurity.IsEnabled = true;
 		}
 
 		private void buttonOK_Click(object sender, RoutedEventArgs e)
