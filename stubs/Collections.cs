@@ -28,13 +28,13 @@ namespace TXTextControl
 
         public void Remove(ApplicationField applicationField)
         {
-            _list.Remove(applicationField);
+            _list.Delete(applicationField);
         }
 
         /// <summary>The stand-in keeps no field text apart from the field, so the flag changes nothing.</summary>
         public void Remove(ApplicationField applicationField, bool keepText)
         {
-            _list.Remove(applicationField);
+            _list.Delete(applicationField);
         }
 
         public IEnumerator<ApplicationField> GetEnumerator()
@@ -138,6 +138,11 @@ namespace TXTextControl
             _list = new ItemList<HypertextLink>(textControl);
         }
 
+        internal ItemList<HypertextLink> List
+        {
+            get { return _list; }
+        }
+
         public bool CanAdd
         {
             get { return _list.CanAdd; }
@@ -162,6 +167,11 @@ namespace TXTextControl
         internal DocumentLinkCollection(WPF.TextControl textControl)
         {
             _list = new ItemList<DocumentLink>(textControl);
+        }
+
+        internal ItemList<DocumentLink> List
+        {
+            get { return _list; }
         }
 
         public DocumentLink GetItem()
@@ -202,7 +212,7 @@ namespace TXTextControl
 
         public void Remove(DocumentTarget documentTarget)
         {
-            _list.Remove(documentTarget);
+            _list.Delete(documentTarget);
         }
 
         public IEnumerator<DocumentTarget> GetEnumerator()
@@ -242,7 +252,7 @@ namespace TXTextControl
 
         public void Remove(FormField formField)
         {
-            _list.Remove(formField);
+            _list.Delete(formField);
         }
 
         public IEnumerator<FormField> GetEnumerator()
@@ -406,7 +416,7 @@ namespace TXTextControl
         public void Add(EditableRegion editableRegion)
         {
             Selection selection = _list.TextControl.Selection;
-            _list.AddAt(editableRegion, selection.Start, selection.Length);
+            _list.Put(editableRegion, selection.Start, selection.Length);
         }
 
         /// <summary>
@@ -427,9 +437,9 @@ namespace TXTextControl
             {
                 int start = ((IPlaced)region).Start, end = start + ((IPlaced)region).Length;
                 if (start < from)
-                    _list.AddAt(new EditableRegion(user, region.ID), start, from - start);
+                    _list.Put(new EditableRegion(user, region.ID), start, from - start);
                 if (to < end)
-                    _list.AddAt(new EditableRegion(user, region.ID), to, end - to);
+                    _list.Put(new EditableRegion(user, region.ID), to, end - to);
             }
             return region;
         }
@@ -439,18 +449,6 @@ namespace TXTextControl
         {
             return _list.Exists(item => (item.User == "" || System.Array.IndexOf(users, item.User) >= 0)
                 && ((IPlaced)item).Start <= start && start + length <= ((IPlaced)item).Start + ((IPlaced)item).Length);
-        }
-
-        /// <summary>Moves the regions over an edit; text typed at a region's edge joins it.</summary>
-        internal void Adjust(int at, int removed, int inserted)
-        {
-            foreach (IPlaced item in _list)
-            {
-                int start = item.Start;
-                int length = item.Length;
-                TextRange.Adjust(ref start, ref length, at, removed, inserted, true);
-                item.Place(null, start, length);
-            }
         }
     }
 }

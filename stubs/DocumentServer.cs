@@ -1,20 +1,11 @@
 // Plain stand-in for the document-editor library, which is its maker's and can't be had.
-// The document server parts: the non-visual control, mail merge and the field adapters.
+// The document server parts: the non-visual control and the field adapters.
 namespace TXTextControl
 {
     /// <summary>A document without a view; the programs only read its targets.</summary>
     public class ServerTextControl
     {
         public DocumentTargetCollection DocumentTargets { get; } = new DocumentTargetCollection(null);
-    }
-}
-
-namespace TXTextControl.DocumentServer
-{
-    public static class MailMerge
-    {
-        /// <summary>The name prefix of the text parts that are merge blocks.</summary>
-        public const string MergeBlockNamePrefix = "txmb_";
     }
 }
 

@@ -29,7 +29,8 @@ namespace TXTextControl
         DisplaceCompleteLines = 0x800
     }
 
-    // The same bits as FrameInsertionMode, so an image's or a text frame's mode reads as its frame mode.
+    // The same bits as FrameInsertionMode without the wrap sides and vertical positions, so an image's or a
+    // text frame's mode reads as its frame mode without those.
     [Flags]
     public enum ImageInsertionMode : uint
     {

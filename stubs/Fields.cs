@@ -14,13 +14,14 @@ namespace TXTextControl
         /// <summary>Removes the field from the collection that holds it.</summary>
         public void Remove()
         {
-            _list?.Remove(this);
+            _list?.Delete(this);
             _list = null;
         }
 
-        /// <summary>The stand-in shows the whole text without a scrolled view, so there is nothing to scroll.</summary>
+        /// <summary>Shows the field: the stand-in has no scrolled view, so it puts the input position at the field.</summary>
         public void ScrollTo()
         {
+            _list?.TextControl?.Select(Start, 0);
         }
 
         void IPlaced.Place(IItemList list, int start, int length)
@@ -58,11 +59,6 @@ namespace TXTextControl
     /// <summary>A named part of the text that a table of contents can list.</summary>
     public class TextTarget : TextField
     {
-        public TextTarget(string name)
-        {
-            Name = name;
-        }
-
         public string Name { get; set; }
     }
 
@@ -136,6 +132,8 @@ namespace TXTextControl
         int IPlaced.Start { get { return _start; } }
 
         int IPlaced.Length { get { return _length; } }
+
+        bool IPlaced.Joins { get { return true; } }
 
         void IPlaced.Place(IItemList list, int start, int length)
         {

@@ -7,6 +7,11 @@ namespace TXTextControl
         private IItemList _list;
         private int _start;
 
+        /// <summary>The bits that an image's and a text frame's own insertion modes have: no wrap sides or vertical positions.</summary>
+        private protected const FrameInsertionMode ObjectModeBits = FrameInsertionMode.InLineWithText
+            | FrameInsertionMode.TopAndBottom | FrameInsertionMode.Square | FrameInsertionMode.BehindText
+            | FrameInsertionMode.BeforeText | FrameInsertionMode.NonBreakInFirstColumn;
+
         public FrameInsertionMode InsertionMode { get; set; } = FrameInsertionMode.InLineWithText;
 
         public HorizontalAlignment Alignment { get; set; }
@@ -66,7 +71,7 @@ namespace TXTextControl
     {
         public new ImageInsertionMode InsertionMode
         {
-            get { return (ImageInsertionMode)base.InsertionMode; }
+            get { return (ImageInsertionMode)(base.InsertionMode & ObjectModeBits); }
         }
     }
 
@@ -81,7 +86,7 @@ namespace TXTextControl
 
         public new TextFrameInsertionMode InsertionMode
         {
-            get { return (TextFrameInsertionMode)base.InsertionMode; }
+            get { return (TextFrameInsertionMode)(base.InsertionMode & ObjectModeBits); }
         }
     }
 }

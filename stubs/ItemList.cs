@@ -12,7 +12,10 @@ namespace TXTextControl
 
         int Length { get; }
 
-        /// <summary>Called when the item is put into a list.</summary>
+        /// <summary>Whether text typed at the item's edges joins it.</summary>
+        bool Joins { get { return false; } }
+
+        /// <summary>Called when the item is put into a list, and when an edit moves it.</summary>
         void Place(IItemList list, int start, int length);
     }
 
@@ -20,6 +23,12 @@ namespace TXTextControl
     {
         /// <summary>The control whose document holds the list, or null.</summary>
         WPF.TextControl TextControl { get; }
+
+        /// <summary>Moves the items over an edit that replaced the text [at, at + removed) with inserted characters.</summary>
+        void Adjust(int at, int removed, int inserted);
+
+        /// <summary>Removes the item, if the list holds it, as a change to the document.</summary>
+        void Delete(IPlaced item);
     }
 
     internal sealed class ItemList<T> : List<T>, IItemList where T : class, IPlaced
@@ -27,6 +36,7 @@ namespace TXTextControl
         internal ItemList(WPF.TextControl textControl)
         {
             TextControl = textControl;
+            textControl?.ItemLists.Add(this);
         }
 
         public WPF.TextControl TextControl { get; }
@@ -49,8 +59,15 @@ namespace TXTextControl
             return (TItem)Find(item => item is TItem && item.Start <= position && position <= item.Start + item.Length);
         }
 
-        /// <summary>Adds the item at a text position; a negative one means the input position.</summary>
+        /// <summary>Adds the item at a text position, as a change to the document; a negative one means the input position.</summary>
         internal void AddAt(T item, int position = -1, int length = 0)
+        {
+            Put(item, position, length);
+            TextControl?.OnChanged();
+        }
+
+        /// <summary>Adds the item at a text position, as AddAt does, but raises no Changed.</summary>
+        internal void Put(T item, int position = -1, int length = 0)
         {
             if (position < 0)
                 position = TextControl == null ? 0 : TextControl.CaretPosition;
@@ -58,12 +75,29 @@ namespace TXTextControl
             Add(item);
         }
 
-        /// <summary>Puts the text in place of the selection and adds the item over it.</summary>
+        /// <summary>Puts the text in place of the selection and adds the item over it; the text edit raises Changed.</summary>
         internal void AddText(T item, string text, string actionName)
         {
             int start = TextControl.Selection.Start;
             TextControl.ReplaceSelection(text, actionName);
-            AddAt(item, start, text.Length);
+            Put(item, start, text.Length);
+        }
+
+        public void Adjust(int at, int removed, int inserted)
+        {
+            foreach (T item in this)
+            {
+                int start = item.Start;
+                int length = item.Length;
+                TextRange.Adjust(ref start, ref length, at, removed, inserted, item.Joins);
+                item.Place(this, start, length);
+            }
+        }
+
+        public void Delete(IPlaced item)
+        {
+            if (Remove((T)item))
+                TextControl?.OnChanged();
         }
 
         /// <summary>A copy to enumerate, so that callers may remove items meanwhile.</summary>

@@ -76,14 +76,10 @@ namespace TXTextControl
                 list.TextControl.RemoveText(Start, Length, actionName);
         }
 
-        internal void Adjust(int at, int removed, int inserted)
+        /// <summary>Inserted text takes in what is typed at its edges; deleted text takes in nothing.</summary>
+        bool IPlaced.Joins
         {
-            int start = Start;
-            int length = Length;
-            // Inserted text takes in what is typed at its edges; deleted text takes in nothing.
-            TextRange.Adjust(ref start, ref length, at, removed, inserted, ChangeKind == TrackedChangeKind.InsertedText);
-            Start = start;
-            Length = length;
+            get { return ChangeKind == TrackedChangeKind.InsertedText; }
         }
 
         void IPlaced.Place(IItemList list, int start, int length)
@@ -108,15 +104,10 @@ namespace TXTextControl
             get { return _list.Count; }
         }
 
-        /// <summary>Moves the changes over an edit; a change left with no text goes.</summary>
-        internal void Adjust(int at, int removed, int inserted)
+        /// <summary>After an edit has moved the changes: a change left with no text goes.</summary>
+        internal void RemoveEmpty()
         {
-            foreach (TrackedChange change in new List<TrackedChange>(_list))
-            {
-                change.Adjust(at, removed, inserted);
-                if (change.Length == 0)
-                    _list.Remove(change);
-            }
+            _list.RemoveAll(change => change.Length == 0);
         }
 
         /// <summary>
@@ -128,11 +119,11 @@ namespace TXTextControl
             bool alreadyDeleted = _list.Exists(change => change.ChangeKind == TrackedChangeKind.DeletedText
                 && change.Start <= start && start + deleted <= change.Start + change.Length);
             if (deleted > 0 && !alreadyDeleted)
-                _list.AddAt(new TrackedChange(TrackedChangeKind.DeletedText), start, deleted);
+                _list.Put(new TrackedChange(TrackedChangeKind.DeletedText), start, deleted);
             // Text typed at the end of an insertion has already joined it.
             if (inserted > 0 && !_list.Exists(change => change.ChangeKind == TrackedChangeKind.InsertedText
                 && change.Start <= insertedAt && insertedAt + inserted <= change.Start + change.Length))
-                _list.AddAt(new TrackedChange(TrackedChangeKind.InsertedText), insertedAt, inserted);
+                _list.Put(new TrackedChange(TrackedChangeKind.InsertedText), insertedAt, inserted);
             if (inserted > 0)
                 return insertedAt + inserted;
             return alreadyDeleted ? start + deleted : start;

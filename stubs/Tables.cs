@@ -49,7 +49,7 @@ namespace TXTextControl
         /// <summary>Removes the table at the input position.</summary>
         public void Remove()
         {
-            List.Remove(GetItem());
+            List.Delete(GetItem());
         }
     }
 
@@ -84,6 +84,12 @@ namespace TXTextControl
 
         public TableCellCollection Cells { get; }
 
+        /// <summary>Whether the table stands in a document that can be edited at the input position.</summary>
+        internal bool CanEdit
+        {
+            get { return _list?.TextControl != null && _list.TextControl.CanEdit; }
+        }
+
         public bool CanSplit
         {
             get { return RowList.Count > 1; }
@@ -108,6 +114,7 @@ namespace TXTextControl
             List<TableCell> cells = RowList[Row].Cells;
             cells[Column].Width += cells[Column + 1].Width;
             cells.RemoveAt(Column + 1);
+            OnChanged();
         }
 
         /// <summary>Splits the current cell into two of half its width.</summary>
@@ -118,6 +125,7 @@ namespace TXTextControl
                 return;
             cell.Width /= 2;
             RowList[Row].Cells.Insert(Column + 1, new TableCell(this, cell.Width));
+            OnChanged();
         }
 
         /// <summary>Moves the input position to the table.</summary>
@@ -143,6 +151,19 @@ namespace TXTextControl
             Row = System.Math.Min(Row, RowList.Count - 1);
             ((IPlaced)table).Place(_list, _start, 0);
             _list.Insert(_list.IndexOf(this) + 1, table);
+            OnChanged();
+        }
+
+        /// <summary>
+        /// After a change to its rows, columns or cells: raises the control's Changed; a table left
+        /// without rows or columns goes from the document.
+        /// </summary>
+        internal void OnChanged()
+        {
+            if (RowList.Count == 0 || ColumnList.Count == 0)
+                _list?.Delete(this);
+            else
+                _list?.TextControl?.OnChanged();
         }
 
         int IPlaced.Start { get { return _start; } }
@@ -239,9 +260,10 @@ namespace TXTextControl
             get { return true; }
         }
 
+        /// <summary>Removing the last row removes the table.</summary>
         public bool CanRemove
         {
-            get { return _table.RowList.Count > 1; }
+            get { return _table.CanEdit; }
         }
 
         public TableRow GetItem()
@@ -257,6 +279,7 @@ namespace TXTextControl
                 _table.RowList.Insert(index, new TableRow(_table, _table.ColumnList.Count));
             if (position == TableAddPosition.Before)
                 _table.Row += count;
+            _table.OnChanged();
         }
 
         /// <summary>Removes the current row.</summary>
@@ -266,6 +289,7 @@ namespace TXTextControl
                 return;
             _table.RowList.RemoveAt(_table.Row);
             _table.Row = System.Math.Min(_table.Row, _table.RowList.Count - 1);
+            _table.OnChanged();
         }
     }
 
@@ -283,9 +307,10 @@ namespace TXTextControl
             get { return true; }
         }
 
+        /// <summary>Removing the last column removes the table.</summary>
         public bool CanRemove
         {
-            get { return _table.ColumnList.Count > 1; }
+            get { return _table.CanEdit; }
         }
 
         public TableColumn GetItem()
@@ -302,6 +327,7 @@ namespace TXTextControl
                 row.Cells.Insert(System.Math.Min(index, row.Cells.Count), new TableCell(_table, TableCell.DefaultWidth));
             if (position == TableAddPosition.Before)
                 _table.Column++;
+            _table.OnChanged();
         }
 
         /// <summary>Removes the current column and its cells.</summary>
@@ -314,6 +340,7 @@ namespace TXTextControl
                 if (_table.Column < row.Cells.Count && row.Cells.Count > 1)
                     row.Cells.RemoveAt(_table.Column);
             _table.Column = System.Math.Min(_table.Column, _table.ColumnList.Count - 1);
+            _table.OnChanged();
         }
     }
 
@@ -345,6 +372,7 @@ namespace TXTextControl
                 return;
             _table.RowList[_table.Row].Cells.RemoveAt(_table.Column);
             _table.Column = System.Math.Min(_table.Column, _table.RowList[_table.Row].Cells.Count - 1);
+            _table.OnChanged();
         }
     }
 }

@@ -47,9 +47,9 @@ namespace TXTextControl.WPF
         public event EventHandler<HeaderFooterEventArgs> HeaderFooterDeactivated;
         public event EventHandler<SubTextPartEventArgs> SubTextPartDeleted;
         public event EventHandler TextContextMenuOpening;
-#pragma warning disable CS0067 // raised on clicks on objects and links, and on inserting text parts and fields, which the stand-in has not
         public event EventHandler<HypertextLinkEventArgs> HypertextLinkClicked;
         public event EventHandler<DocumentLinkEventArgs> DocumentLinkClicked;
+#pragma warning disable CS0067 // raised on clicks on objects, and on inserting text parts and fields, which the stand-in has not
         public event EventHandler<ImageEventArgs> ImageRightClicked;
         public event EventHandler<ImageEventArgs> ImageClicked;
         public event EventHandler<ImageEventArgs> ImageDeleted;
@@ -311,10 +311,7 @@ namespace TXTextControl.WPF
             drawingContext.DrawRectangle(Background, null, new Rect(RenderSize));
             if (_text.Length == 0)
                 return;
-            FormattedText text = new FormattedText(_text, CultureInfo.CurrentCulture, FlowDirection,
-                new Typeface(FontFamily, FontStyle, FontWeight, FontStretch), FontSize, Foreground,
-                VisualTreeHelper.GetDpi(this).PixelsPerDip);
-            text.MaxTextWidth = Math.Max(1, ActualWidth);
+            FormattedText text = LayOut();
             if (_selection.Length > 0)
                 drawingContext.DrawGeometry(SystemColors.HighlightBrush, null,
                     text.BuildHighlightGeometry(new Point(), _selection.Start, _selection.Length));
@@ -344,6 +341,14 @@ namespace TXTextControl.WPF
         {
             base.OnMouseLeftButtonDown(e);
             Focus();
+            // A click on a link's text raises the link's event.
+            Point point = e.GetPosition(this);
+            HypertextLink hypertextLink = DrawnAt(HypertextLinks.List, point);
+            DocumentLink documentLink = DrawnAt(DocumentLinks.List, point);
+            if (hypertextLink != null)
+                HypertextLinkClicked?.Invoke(this, new HypertextLinkEventArgs(hypertextLink));
+            else if (documentLink != null)
+                DocumentLinkClicked?.Invoke(this, new DocumentLinkEventArgs(documentLink));
         }
 
         protected override void OnTextInput(TextCompositionEventArgs e)
@@ -364,9 +369,15 @@ namespace TXTextControl.WPF
             if (e.Key == Key.Back || e.Key == Key.Delete)
             {
                 int start = e.Key == Key.Back ? CaretPosition - 1 : CaretPosition;
-                if (_selection.Length == 0 && start >= 0 && start < _text.Length)
+                bool oneCharacter = _selection.Length == 0 && start >= 0 && start < _text.Length;
+                if (oneCharacter)
                     _selection.Move(start, 1);
+                bool tracked = IsTrackChangesEnabled && CanEdit;
                 Clear();
+                // A tracked deletion keeps the character, marked deleted: the caret goes past it
+                // for Delete and before it for Backspace, so that the next press marks the next one.
+                if (oneCharacter && tracked)
+                    CaretPosition = e.Key == Key.Delete ? start + 1 : start;
                 e.Handled = true;
             }
             else if (e.Key == Key.Left || e.Key == Key.Right)
@@ -379,6 +390,32 @@ namespace TXTextControl.WPF
         #endregion
 
         #region Stand-in internals
+
+        /// <summary>The item lists of the document's collections, which move with each edit.</summary>
+        internal List<IItemList> ItemLists { get; } = new List<IItemList>();
+
+        internal void OnChanged()
+        {
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>The text laid out as the control draws it.</summary>
+        private FormattedText LayOut()
+        {
+            FormattedText text = new FormattedText(_text, CultureInfo.CurrentCulture, FlowDirection,
+                new Typeface(FontFamily, FontStyle, FontWeight, FontStretch), FontSize, Foreground,
+                VisualTreeHelper.GetDpi(this).PixelsPerDip);
+            text.MaxTextWidth = Math.Max(1, ActualWidth);
+            return text;
+        }
+
+        /// <summary>The item of the list whose text the control draws at the point, or null.</summary>
+        private T DrawnAt<T>(ItemList<T> list, Point point) where T : class, IPlaced
+        {
+            FormattedText text = LayOut();
+            return list.Find(item => item.Length > 0 && item.Start + item.Length <= _text.Length
+                && text.BuildHighlightGeometry(new Point(), item.Start, item.Length)?.FillContains(point) == true);
+        }
 
         internal void ActivateHeaderFooter(HeaderFooter headerFooter)
         {
@@ -408,6 +445,7 @@ namespace TXTextControl.WPF
             _undo.Clear();
             _redo.Clear();
             DeactivateHeaderFooter(_activeHeaderFooter);
+            ItemLists.Clear();
             Tables = new TableCollection(this);
             Images = new ImageCollection(this);
             TextFrames = new TextFrameCollection(this);
@@ -441,8 +479,7 @@ namespace TXTextControl.WPF
             // While changes are tracked, the selected text stays (marked deleted) and the new text follows it.
             int at = IsTrackChangesEnabled ? start + _selection.Length : start;
             int removed = IsTrackChangesEnabled ? 0 : _selection.Length;
-            EditableRegions.Adjust(at, removed, text.Length);
-            TrackedChanges.Adjust(at, removed, text.Length);
+            MoveItems(at, removed, text.Length);
             int caret = IsTrackChangesEnabled ? TrackedChanges.Record(start, _selection.Length, at, text.Length) : start + text.Length;
             SetText(_text.Remove(at, removed).Insert(at, text), caret);
         }
@@ -454,9 +491,16 @@ namespace TXTextControl.WPF
             length = Math.Min(length, _text.Length - start);
             _undo.Push((actionName, _text));
             _redo.Clear();
-            EditableRegions.Adjust(start, length, 0);
-            TrackedChanges.Adjust(start, length, 0);
+            MoveItems(start, length, 0);
             SetText(_text.Remove(start, length), start);
+        }
+
+        /// <summary>Moves every collection's items over an edit; a tracked change left with no text goes.</summary>
+        private void MoveItems(int at, int removed, int inserted)
+        {
+            foreach (IItemList list in ItemLists)
+                list.Adjust(at, removed, inserted);
+            TrackedChanges.RemoveEmpty();
         }
 
         /// <summary>Takes the last step off one stack, keeps the current text on the other and returns the step's text.</summary>
