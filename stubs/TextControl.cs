@@ -343,8 +343,9 @@ namespace TXTextControl.WPF
             Focus();
             // A click on a link's text raises the link's event.
             Point point = e.GetPosition(this);
-            HypertextLink hypertextLink = DrawnAt(HypertextLinks.List, point);
-            DocumentLink documentLink = DrawnAt(DocumentLinks.List, point);
+            FormattedText text = LayOut();
+            HypertextLink hypertextLink = DrawnAt(text, HypertextLinks.List, point);
+            DocumentLink documentLink = DrawnAt(text, DocumentLinks.List, point);
             if (hypertextLink != null)
                 HypertextLinkClicked?.Invoke(this, new HypertextLinkEventArgs(hypertextLink));
             else if (documentLink != null)
@@ -409,10 +410,9 @@ namespace TXTextControl.WPF
             return text;
         }
 
-        /// <summary>The item of the list whose text the control draws at the point, or null.</summary>
-        private T DrawnAt<T>(ItemList<T> list, Point point) where T : class, IPlaced
+        /// <summary>The item of the list whose text, laid out as text, is drawn at the point, or null.</summary>
+        private T DrawnAt<T>(FormattedText text, ItemList<T> list, Point point) where T : class, IPlaced
         {
-            FormattedText text = LayOut();
             return list.Find(item => item.Length > 0 && item.Start + item.Length <= _text.Length
                 && text.BuildHighlightGeometry(new Point(), item.Start, item.Length)?.FillContains(point) == true);
         }
