@@ -814,9 +814,9 @@ namespace ValneRa
                 // empty.
                 if (File.Exists(arrArgs[1]))
                 {
-                    // The file is always read in the internal Unicode format, whatever its
-                    // extension.
-                    this.m_textControl.Load(arrArgs[1], StreamType.InternalUnicodeFormat);
+                    // The file is opened as File > Open does, in the format of its extension.
+                    m_fileHandler.DocumentFileName = arrArgs[1];
+                    m_fileHandler.FileOpen();
                     this.m_textControl.ContextMenu.Items.Insert(0, new Separator());
 
                 }
@@ -988,10 +988,9 @@ namespace ValneRa
             // The caret is restored before the selection is made, so the selection below decides
             // the final caret position.
             this.m_textControl.CaretPosition = position;
-            // Selects one character beyond the field. For example, start 10 and length 5 select
-            // positions 10 to 15, which is six characters. If no field matched, start and length
-            // stay 0, so the first character of the document is selected.
-            this.m_textControl.Select(selectedFieldStart, selectedFieldLength + 1);
+            // Selects the last field that matched. If none matched, the caret stays where it was.
+            if (selectedFieldLength > 0)
+                this.m_textControl.Select(selectedFieldStart, selectedFieldLength);
             this.m_textControl.Cursor = formerCursor;
         }
 

@@ -14,6 +14,7 @@ namespace ValneRa
             public static void ShowModal(Window owner)
             {
                 TXSpellAd dlg = new TXSpellAd();
+                dlg.Owner = owner;
 
                 // Copying the owner's FlowDirection keeps right-to-left layouts consistent with
                 // the calling window.

@@ -40,7 +40,7 @@ namespace ValneRa_WPF
 			this.passwordBoxUserPassword.Password = "";
 			this.passwordBoxUserPassword.IsEnabled = false;
 
-			this.checkBoxEnablePDFA.IsEnabled = true;
+			this.checkBoxEnablePDFA.IsEnabled = (this.checkBoxMasterPassword.IsChecked != true);
 		}
 
 		private void checkBoxMasterPassword_Checked(object sender, RoutedEventArgs e)
@@ -51,7 +51,7 @@ namespace ValneRa_WPF
 			this.checkBoxAllowContentAccessibility.IsEnabled = true;
 			this.checkBoxAllowExtractContents.IsEnabled = true;
 
-			this.checkBoxEnablePDFA.IsEnabled = true;
+			this.checkBoxEnablePDFA.IsEnabled = false;
 		}
 
 		/// <summary>
@@ -67,7 +67,7 @@ namespace ValneRa_WPF
 			this.checkBoxAllowContentAccessibility.IsEnabled = false;
 			this.checkBoxAllowExtractContents.IsEnabled = false;
 
-			this.checkBoxEnablePDFA.IsEnabled = false;
+			this.checkBoxEnablePDFA.IsEnabled = (this.checkBoxUserPassword.IsChecked != true);
 		}
 
 		/// <summary>

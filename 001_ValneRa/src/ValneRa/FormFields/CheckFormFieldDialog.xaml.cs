@@ -58,9 +58,12 @@ namespace ValneRa.FormFields
 
         /// <summary>
         /// Only the first character of each text is written back; for example, "xy" stores 'x'.
+        /// While either text is empty, OK leaves the dialog open.
         /// </summary>
         private void m_btnOK_Click(object sender, RoutedEventArgs e)
         {
+            if (String.IsNullOrEmpty(this.CheckedSymbol) || String.IsNullOrEmpty(this.UncheckedSymbol))
+                return;
             m_field.CheckedCharacter = this.CheckedSymbol[0];
             m_field.UncheckedCharacter = this.UncheckedSymbol[0];
             this.DialogResult = true;

@@ -46,11 +46,11 @@ namespace ValneRa.FormFields
             }
             m_dataGrid_ListItems.DataContext = m_listItems;
             // The duplicate rule is added here rather than in XAML because its lambda reads
-            // m_listItems. The rule rejects text equal to any current entry's value.
+            // m_listItems. The rule rejects text equal to the value of any entry but the one edited.
             this.emptyWidthControl.Value = field.EmptyWidth;
             ((dataGridTextColumn.Binding as Binding).
                 ValidationRules as Collection<ValidationRule>).
-                Add(new HasDuplicateValidationRule((x) => m_listItems.Where(i => i.Value == x).Count() > 0));
+                Add(new HasDuplicateValidationRule((x) => m_listItems.Where(i => i != m_dataGrid_ListItems.CurrentItem && i.Value == x).Count() > 0));
         }
 
         /// <summary>
@@ -122,8 +122,8 @@ namespace ValneRa.FormFields
                 m_listItems.Remove(selectedItem);
 
                 // After the removal, the following entry sits at the old index; for example,
-                // deleting index 2 of 5 selects index 2. Index 0 goes to the last-item branch.
-                if (index < m_listItems.Count && index > 0)
+                // deleting index 2 of 5 selects index 2.
+                if (index < m_listItems.Count)
                 {
                     //select item with same index
                     m_dataGrid_ListItems.SelectedIndex = index;
@@ -145,8 +145,9 @@ namespace ValneRa.FormFields
 
         private void ApplySettingsToField(object sender, ExecutedRoutedEventArgs e)
         {
-            // Entries are written in list order, which becomes the drop-down order.
-            m_field.Items = m_listItems.Select(item => item.Value).ToArray();
+            // Entries are written in list order, which becomes the drop-down order; empty ones are
+            // dropped, as on loading.
+            m_field.Items = m_listItems.Where(item => !String.IsNullOrEmpty(item.Value)).Select(item => item.Value).ToArray();
             m_field.EmptyWidth = emptyWidthControl.Value;
             this.DialogResult = true;
             this.Close();
