@@ -295,15 +295,15 @@ namespace ValneRa
 		}
 
 		/// <summary>
-		/// Any exception from the options dialog, such as a failed cast of SpellChecker, falls back
-		/// to the TX Spell dialog.
+		/// No SpellChecker, or any exception from the options dialog, such as a failed cast of
+		/// SpellChecker, falls back to the TX Spell dialog.
 		/// </summary>
 		private bool TryShowSpellOptionsDialog()
 		{
 			try
 			{
 				ShowSpellOptionsDialog();
-				return true;
+				return SpellChecker != null;
 			}
 			catch
 			{
