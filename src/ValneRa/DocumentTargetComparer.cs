@@ -16,10 +16,9 @@ namespace ValneRa
 		/// <param name="y">The second <see cref="DocumentTarget"/> to compare.</param>
 		public int Compare(DocumentTarget x, DocumentTarget y)
 		{
-			// Orders targets by character position in the text. Every target passed in must be a
-			// TextField, or the cast throws. Subtracting positions gives a negative, zero or
-			// positive result.
-			return ((TextField)x).Start - ((TextField)y).Start;
+			// Orders targets by character position in the text. Subtracting positions gives a
+			// negative, zero or positive result.
+			return x.Start - y.Start;
 		}
 	}
 }

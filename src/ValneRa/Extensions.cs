@@ -7,8 +7,7 @@ static class Extensions
 	public static int ToNativeColor(this Color color)
 	{
 		// The native layout puts red in the low byte, so pure red becomes 0x0000FF.
-		int colorref = color.B << 16 | color.G << 8 | color.R;
-		return colorref;
+		return color.B << 16 | color.G << 8 | color.R;
 	}
 
 	public static void Fill<T>(this T[] arr, T value)

@@ -22,7 +22,7 @@ namespace ValneRa
         /// the trees reflect it only as of the last RefreshContents.
         /// </summary>
         private TextControl m_textControl;
-        private Brush m_plcHldBrush;
+        private Brush m_placeholderBrush;
         private string m_strPlaceholder;
         private ObservableCollection<FieldNavTreeItemViewModel> m_blocks;
         private ObservableCollection<FieldNavTreeItemViewModel> m_fields;
@@ -114,10 +114,8 @@ namespace ValneRa
         {
             foreach (var field in fields)
             {
-                FieldNavTreeItemViewModel item = new FieldNavTreeItemViewModel(
-                    field.Name, field, m_fieldImage);
-
-                m_fields.Add(item);
+                m_fields.Add(new FieldNavTreeItemViewModel(
+                    field.Name, field, m_fieldImage));
             }
         }
 
@@ -306,8 +304,7 @@ namespace ValneRa
             field.ApplicationField.ScrollTo();
 
             // Let scroll target show up
-            Selection sel = new Selection(field.Start - 1, field.Length);
-            this.m_textControl.Selection = sel;
+            this.m_textControl.Selection = new Selection(field.Start - 1, field.Length);
         }
 
         /// <summary>
@@ -563,17 +560,15 @@ namespace ValneRa
             // The placeholder text and brush are taken from the XAML values. The focus handlers
             // restore them.
             m_strPlaceholder = _txtSearch.Text;
-            m_plcHldBrush = _txtSearch.Foreground;
+            m_placeholderBrush = _txtSearch.Foreground;
 
             // Both trees bind ItemsSource="{Binding}", so these collections become their items.
             _tvFields.DataContext = m_fields;
             _tvBlocks.DataContext = m_blocks;
 
-            System.Windows.Controls.Image imgFieldNode = (System.Windows.Controls.Image)this.FindResource("FieldNodeImage");
-            m_fieldImage = imgFieldNode.Source;
+            m_fieldImage = ((System.Windows.Controls.Image)this.FindResource("FieldNodeImage")).Source;
 
-            System.Windows.Controls.Image imgBlockNode = (System.Windows.Controls.Image)this.FindResource("BlockNodeImage");
-            m_blockImage = imgBlockNode.Source;
+            m_blockImage = ((System.Windows.Controls.Image)this.FindResource("BlockNodeImage")).Source;
 
             // The first fill happens only after the images are read, because each view model
             // receives its image when it is created.
@@ -608,7 +603,7 @@ namespace ValneRa
             // Whitespace-only input counts as empty and is replaced by the placeholder.
             if (text.Trim() == "")
             {
-                _txtSearch.Foreground = m_plcHldBrush;
+                _txtSearch.Foreground = m_placeholderBrush;
                 _txtSearch.Text = m_strPlaceholder;
             }
         }

@@ -76,7 +76,7 @@ namespace ValneRa
         /// <summary>
         /// OK button clicked so set result and close dialog
         /// </summary>
-        private void butonOK_Click(object sender, RoutedEventArgs e)
+        private void buttonOK_Click(object sender, RoutedEventArgs e)
         {
             // set the OK result
             this.DialogResult = true;

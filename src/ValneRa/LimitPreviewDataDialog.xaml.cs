@@ -24,7 +24,7 @@ namespace ValneRa
 			
 			if (form.ShowDialog() == true) 
 			{
-				int max = (int)form.m_spinnerMax.Value;
+				int max = form.m_spinnerMax.Value;
 				Properties.Settings.Default.MergePreviewMaxRows = max;
 				return max;
 			}

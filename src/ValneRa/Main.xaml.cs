@@ -510,7 +510,7 @@ namespace ValneRa
             mnuInsert_Fields_deleteField = AddMenuItem(mnuInsert_Fields.Items, "Delete Field");
             mnuInsert_Fields_deleteField.Click += MnuInsert_Fields_Delete;
             mnuInsert_FormFields = AddMenuItem(mnuInsert.Items, "Form Fields");
-            mnuInsert_FormFields.SubmenuOpened += mnuInsert_FormFields_DropDownOpening;
+            mnuInsert_FormFields.SubmenuOpened += mnuInsert_FormFields_SubmenuOpened;
             mnuInsert_FormFields_TextFormField = AddMenuItem(mnuInsert_FormFields.Items, "Text Form Field");
             mnuInsert_FormFields_TextFormField.Click += mnuInsert_FormFields_TextFormField_Click;
             mnuInsert_FormFields_CheckFormField = AddMenuItem(mnuInsert_FormFields.Items, "Check Box");
@@ -591,7 +591,7 @@ namespace ValneRa
             mnuFormat_Shape = AddMenuItem(mnuFormat.Items, "Shape...");
             mnuFormat_Shape.Click += MnuFormat_Shape_Click;
             mnuFormat_FormFields = AddMenuItem(mnuFormat.Items, "Form Fields");
-            mnuFormat_FormFields.SubmenuOpened += mnuFormat_FormFields_DropDownOpening;
+            mnuFormat_FormFields.SubmenuOpened += mnuFormat_FormFields_SubmenuOpened;
             mnuFormat_FormFields_Properties = AddMenuItem(mnuFormat_FormFields.Items, "Properties...");
             mnuFormat_FormFields_Properties.Click += mnuFormat_FormFields_Properties_Click;
             mnuFormat_FormFields_Delete = AddMenuItem(mnuFormat_FormFields.Items, "Delete");

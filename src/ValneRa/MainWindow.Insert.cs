@@ -483,7 +483,7 @@ namespace ValneRa
 		/// <summary>
 		/// Called when the "Insert | Form Fields" menu item is about to expand.
 		/// </summary>
-		private void mnuInsert_FormFields_DropDownOpening(object sender, RoutedEventArgs e)
+		private void mnuInsert_FormFields_SubmenuOpened(object sender, RoutedEventArgs e)
 		{
 			// A form field can be inserted only where the input position allows one.
 			mnuInsert_FormFields_TextFormField.IsEnabled = mnuInsert_FormFields_CheckFormField.IsEnabled =

@@ -93,9 +93,9 @@ namespace ValneRa
 				// The return value is not needed. The call is made only to see whether it throws.
 				m_textControl.ApplicationFields.GetItem();
 			}
-			catch (Exception x)
+			catch (Exception ex)
 			{
-				StdVerExcMessage = x.Message;
+				StdVerExcMessage = ex.Message;
 				IsStandardVersion = true;
 			}
 			m_checkedVersion = true;

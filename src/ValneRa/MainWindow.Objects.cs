@@ -15,14 +15,14 @@ namespace ValneRa
 		{
 			if (obj == null) return;
 
-			var val = obj.Name;
+			var name = obj.Name;
 
-			if (InputBoxDialog.ShowInputBox(Properties.Resources.USR_INP_FRAME_NAME_TITLE, ref val, owner))
+			if (InputBoxDialog.ShowInputBox(Properties.Resources.USR_INP_FRAME_NAME_TITLE, ref name, owner))
 			{
 				// An exception from the name setter is reported to the user.
 				try
 				{
-					obj.Name = val;
+					obj.Name = name;
 				}
 				catch (Exception exc)
 				{

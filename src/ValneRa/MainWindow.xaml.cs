@@ -52,8 +52,7 @@ namespace ValneRa
 		/// </summary>
 		private void mnuInsert_FormFields_DatePicker_Click(object sender, RoutedEventArgs e)
 		{
-			DateFormField DateFormField = new DateFormField(GetFormFieldWidth());
-		  m_textControl.FormFields.Add(DateFormField);
+			m_textControl.FormFields.Add(new DateFormField(GetFormFieldWidth()));
 		}
 
 		/// <summary>
@@ -65,7 +64,7 @@ namespace ValneRa
 			// cell the new field takes the cell's width, so it fills the cell.
 			int width = DEFAULT_FORMFIELD_EMPTYWIDTH;
 		  var currentTable = m_textControl.Tables.GetItem();
-			if (m_textControl.Tables.GetItem() != null)
+			if (currentTable != null)
 			{
 				// Table.Cells.GetItem can return null even inside a table, for example when no
 				// single cell is current.
@@ -87,14 +86,14 @@ namespace ValneRa
 			{
 				// The drawing frame wraps a new WPF drawing control. Each insert creates its own
 				// canvas.
-				TXTextControl.DataVisualization.DrawingFrame DrawingCanvas = new TXTextControl.DataVisualization.DrawingFrame(new TXTextControl.WPF.Drawing.TXDrawingControl());
+				TXTextControl.DataVisualization.DrawingFrame drawingCanvas = new TXTextControl.DataVisualization.DrawingFrame(new TXTextControl.WPF.Drawing.TXDrawingControl());
 
-				m_textControl.Drawings.Add(DrawingCanvas,
+				m_textControl.Drawings.Add(drawingCanvas,
 					TXTextControl.HorizontalAlignment.Left, -1, FrameInsertionMode.DisplaceCompleteLines);
 
 				// Activating the frame right after insertion lets the user start drawing without
 				// selecting it first.
-				DrawingCanvas.Activate();
+				drawingCanvas.Activate();
 			}
 			catch (LicenseLevelException)
 			{
@@ -498,7 +497,7 @@ namespace ValneRa
 		/// <summary>
 		/// Called when the "Format | Form Fields" menu item is about to expand.
 		/// </summary>
-		private void mnuFormat_FormFields_DropDownOpening(object sender, RoutedEventArgs e)
+		private void mnuFormat_FormFields_SubmenuOpened(object sender, RoutedEventArgs e)
 		{
 			try
 			{

@@ -238,8 +238,7 @@ namespace ValneRa
 			{
 				// This constructor builds no parent, no children and no fields. Flattened blocks
 				// have empty Fields and Children.
-				MergeBlock block = new MergeBlock(subTextPart, textControl);
-				blocks.Add(block);
+				blocks.Add(new MergeBlock(subTextPart, textControl));
 			}
 
 			blocks.Sort(SortPosition);
@@ -273,8 +272,7 @@ namespace ValneRa
 
 		public static void ValidateLegacyMergeBlockNesting(TXTextControl.ServerTextControl textControl)
 		{
-			List<TXTextControl.DocumentTarget> targets = GetLegacyBlockMarkersSorted(textControl);
-			ValidateLegacyMergeBlockNesting(targets);
+			ValidateLegacyMergeBlockNesting(GetLegacyBlockMarkersSorted(textControl));
 		}
 
 		internal void ScrollTo()
@@ -406,16 +404,16 @@ namespace ValneRa
 				all.Add(target);
 			}
 
-			List<TXTextControl.DocumentTarget> blocks = new List<TXTextControl.DocumentTarget>();
+			List<TXTextControl.DocumentTarget> markers = new List<TXTextControl.DocumentTarget>();
 			foreach (TXTextControl.DocumentTarget t in all)
 			{
 				if (t.TargetName.StartsWith(LegacyStartPrefix, StringComparison.OrdinalIgnoreCase) ||
 					t.TargetName.StartsWith(LegacyEndPrefix, StringComparison.OrdinalIgnoreCase))
 				{
-					blocks.Add(t);
+					markers.Add(t);
 				}
 			}
-			return blocks;
+			return markers;
 		}
 
 		internal static string GetLegacyBlockName( string targetName)
@@ -458,8 +456,7 @@ namespace ValneRa
 			// tree view.
 			foreach (MergeField field in _fields)
 			{
-				FieldNavTreeItemViewModel fieldItem = new FieldNavTreeItemViewModel(field.Name, field, fieldImage, item);
-				item.Children.Add(fieldItem);
+				item.Children.Add(new FieldNavTreeItemViewModel(field.Name, field, fieldImage, item));
 			}
 
 			foreach (MergeBlock child in _children)

@@ -685,20 +685,19 @@ namespace ValneRa
 			if ( dbCon == null )
 				return;
 
-			List<string> lstRes = new List<string>();
+			List<string> names = new List<string>();
 			// Tables come first, then views. Names are not de-duplicated, so a name present in
 			// both lists appears twice.
-			lstRes.AddRange(dbCon.TableNames);
-			lstRes.AddRange(dbCon.ViewNames);
+			names.AddRange(dbCon.TableNames);
+			names.AddRange(dbCon.ViewNames);
 
 
-			foreach ( string strTable in lstRes )
+			foreach ( string strTable in names )
 			{
-				TableGalleryItemViewModel vm = new TableGalleryItemViewModel("Images/Large_32bit/table.png", strTable);
-				_tables.Add(vm);
+				_tables.Add(new TableGalleryItemViewModel("Images/Large_32bit/table.png", strTable));
 			}
 			// The insert galleries show only when there is at least one table or view.
-			if ( lstRes.Count > 0 )
+			if ( names.Count > 0 )
 				rgInsertMergeField.Visibility = rgInsertMergeBlock.Visibility = Visibility.Visible;
 		}
 

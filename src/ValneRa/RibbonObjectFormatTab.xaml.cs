@@ -25,8 +25,7 @@ namespace ValneRa
             // change nothing visible.
             if (TabVisibilityChangeRequest != null)
             {
-                var e = TabVisibilityChangeRequest.CreateArgs(visibility);
-                TabVisibilityChangeRequest(this, e);
+                TabVisibilityChangeRequest(this, TabVisibilityChangeRequest.CreateArgs(visibility));
             }
         }
 
@@ -45,10 +44,10 @@ namespace ValneRa
 
             // Called after the visibility request, so the wrap gallery reflects the mode of the
             // object now selected.
-            this.UpdateTextWrapToggleBtns();
+            this.UpdateTextWrapGallery();
         }
 
-        private bool _bUpdatingTextWrapToggleButtons = false;
+        private bool _bUpdatingTextWrapGallery = false;
 
         public TXTextControl.FrameBase SelectedObject { get; set; }
 
@@ -109,10 +108,10 @@ namespace ValneRa
 
         private void rgObjectProperties_SelectionChanged(object sender, System.Windows.RoutedPropertyChangedEventArgs<object> e)
         {
-            var grpItem = e.NewValue as System.Windows.FrameworkElement;
-            if (grpItem == null) return;
+            var galleryItem = e.NewValue as System.Windows.FrameworkElement;
+            if (galleryItem == null) return;
 
-            switch (grpItem.Name)
+            switch (galleryItem.Name)
             {
                 case "rgiObjectName":
                     this.SetSelectedObjectName();
@@ -130,10 +129,10 @@ namespace ValneRa
 
         private void rgObjectPosition_SelectionChanged(object sender, System.Windows.RoutedPropertyChangedEventArgs<object> e)
         {
-            var grpItem = e.NewValue as System.Windows.FrameworkElement;
-            if (grpItem == null) return;
+            var galleryItem = e.NewValue as System.Windows.FrameworkElement;
+            if (galleryItem == null) return;
 
-            switch (grpItem.Name)
+            switch (galleryItem.Name)
             {
                 case "rgiObjLeftAlign":
                     this.SetSelectedObjHorAlign(TXTextControl.HorizontalAlignment.Left);
@@ -151,10 +150,10 @@ namespace ValneRa
 
         private void rgObjSendToBack_SelectionChanged(object sender, System.Windows.RoutedPropertyChangedEventArgs<object> e)
         {
-            var grpItem = e.NewValue as System.Windows.FrameworkElement;
-            if (grpItem == null) return;
+            var galleryItem = e.NewValue as System.Windows.FrameworkElement;
+            if (galleryItem == null) return;
 
-            switch (grpItem.Name)
+            switch (galleryItem.Name)
             {
                 case "rgiObjSendToBack":
                     this.SetSelectedObjZOrder(ZOrder.SendToBack);
@@ -173,10 +172,10 @@ namespace ValneRa
 
         private void rgObjBringToFront_SelectionChanged(object sender, System.Windows.RoutedPropertyChangedEventArgs<object> e)
         {
-            var grpItem = e.NewValue as System.Windows.FrameworkElement;
-            if (grpItem == null) return;
+            var galleryItem = e.NewValue as System.Windows.FrameworkElement;
+            if (galleryItem == null) return;
 
-            switch (grpItem.Name)
+            switch (galleryItem.Name)
             {
                 case "rgiObjBringToFront":
                     this.SetSelectedObjZOrder(ZOrder.BringToFront);
@@ -197,17 +196,17 @@ namespace ValneRa
 
         private void rgObjectTextWrap_SelectionChanged(object sender, System.Windows.RoutedPropertyChangedEventArgs<object> e)
         {
-            // UpdateTextWrapToggleBtns selects gallery items itself. This flag stops those
+            // UpdateTextWrapGallery selects gallery items itself. This flag stops those
             // programmatic selections from being treated as user choices and written back to the
             // object.
-            if (_bUpdatingTextWrapToggleButtons) return;
+            if (_bUpdatingTextWrapGallery) return;
 
-            var grpItem = e.NewValue as System.Windows.FrameworkElement;
-            if (grpItem == null) return;
+            var galleryItem = e.NewValue as System.Windows.FrameworkElement;
+            if (galleryItem == null) return;
 
             // Unlike the other galleries, this one is not reset. The selected item stays as the
             // indicator of the current wrap style.
-            switch (grpItem.Name)
+            switch (galleryItem.Name)
             {
                 case "rgiTextWrapInLine":
                     this.SetObjectInsertionMode(this.SelectedObject, FrameInsertionMode.Inline);
@@ -238,8 +237,7 @@ namespace ValneRa
                 obj.InsertionMode = insMode;
                 // Switching to Inline makes the object no longer anchored, so this request
                 // collapses the tab right after the change.
-                Visibility visibility = this.IsAnchoredOrFixedObjectSelected() ? Visibility.Visible : Visibility.Collapsed;
-                OnTabVisibilityChangeRequest(visibility);
+                OnTabVisibilityChangeRequest(this.IsAnchoredOrFixedObjectSelected() ? Visibility.Visible : Visibility.Collapsed);
                 return;
             }
 
@@ -257,8 +255,7 @@ namespace ValneRa
             // The result is one position flag ORed with one wrap style, e.g. AutoVerPosition |
             // SquareWrapping.
             obj.InsertionMode = posFlags | insMode;
-            Visibility visibility2 = this.IsAnchoredOrFixedObjectSelected() ? Visibility.Visible : Visibility.Collapsed;
-            OnTabVisibilityChangeRequest(visibility2);
+            OnTabVisibilityChangeRequest(this.IsAnchoredOrFixedObjectSelected() ? Visibility.Visible : Visibility.Collapsed);
         }
 
         private bool IsAnchoredOrFixedObjectSelected()
@@ -267,8 +264,8 @@ namespace ValneRa
 
             // Strip the vertical-position bits before comparing. Any remaining wrap style other
             // than Inline counts as anchored or fixed.
-            var inMode = (uint)SelectedObject.InsertionMode & ~((uint)TXTextControl.FrameInsertionMode.VerticalPosModes);
-            return (inMode != (uint)TXTextControl.FrameInsertionMode.Inline);
+            var inMode = SelectedObject.InsertionMode & ~TXTextControl.FrameInsertionMode.VerticalPosModes;
+            return (inMode != TXTextControl.FrameInsertionMode.Inline);
         }
 
         private FrameInsertionMode GetSelectedObjInsMode()
@@ -277,13 +274,12 @@ namespace ValneRa
             // Text".
             if (SelectedObject == null) return TXTextControl.FrameInsertionMode.Inline;
 
-            var flags = TXTextControl.FrameInsertionMode.VerticalPosModes;
-            return (SelectedObject.InsertionMode & ~flags);
+            return (SelectedObject.InsertionMode & ~TXTextControl.FrameInsertionMode.VerticalPosModes);
         }
 
-        private void UpdateTextWrapToggleBtns()
+        private void UpdateTextWrapGallery()
         {
-            _bUpdatingTextWrapToggleButtons = true;
+            _bUpdatingTextWrapGallery = true;
 
             // Clear the selection first. A mode that matches none of the cases below then leaves
             // no item highlighted, rather than a stale one.
@@ -308,7 +304,7 @@ namespace ValneRa
                     break;
             }
 
-            _bUpdatingTextWrapToggleButtons = false;
+            _bUpdatingTextWrapGallery = false;
         }
 
         private void SetSelectedObjZOrder(ZOrder zOrder)

@@ -164,9 +164,9 @@ namespace ValneRa
 
 			// The initial state is set before the handlers are attached, so syncing with the
 			// window's current direction neither shows the restart prompt nor saves a setting.
-			rrbtnRightToLeft.IsChecked = Window.GetWindow(this).FlowDirection == FlowDirection.RightToLeft;
-			rrbtnRightToLeft.Checked += DirectionRadioButton_Checked;
-			rrbtnRightToLeft.Unchecked += DirectionRadioButton_Unchecked;
+			rtgbtnRightToLeft.IsChecked = Window.GetWindow(this).FlowDirection == FlowDirection.RightToLeft;
+			rtgbtnRightToLeft.Checked += DirectionToggleButton_Checked;
+			rtgbtnRightToLeft.Unchecked += DirectionToggleButton_Unchecked;
 		}
 
 		private void ProofingOptionsHandler(object sender, ExecutedRoutedEventArgs e)
@@ -325,12 +325,12 @@ namespace ValneRa
 			}
 		}
 
-		private void DirectionRadioButton_Checked(object sender, RoutedEventArgs e)
+		private void DirectionToggleButton_Checked(object sender, RoutedEventArgs e)
 		{
 			ChangeMainWindowFlowDirectionTo(FlowDirection.RightToLeft);
 		}
 
-		private void DirectionRadioButton_Unchecked(object sender, RoutedEventArgs e)
+		private void DirectionToggleButton_Unchecked(object sender, RoutedEventArgs e)
 		{
 			ChangeMainWindowFlowDirectionTo(FlowDirection.LeftToRight);
 		}
@@ -358,13 +358,11 @@ namespace ValneRa
 
 		MessageBoxResult ShowFlowDirChangeMsgBox()
 		{
-			var result = MessageBox.Show(Window.GetWindow(this),
+			return MessageBox.Show(Window.GetWindow(this),
 				Properties.Resources.MSG_FORM_LAYOUT_DIR_CHNG_TXT,
 				Properties.Resources.MSG_FORM_LAYOUT_DIR_CHNG_CAP,
 				MessageBoxButton.YesNo,
 				MessageBoxImage.Information);
-
-			return result;
 		}
 	}
 }

@@ -48,8 +48,8 @@ namespace ValneRa.FormFields
             // The duplicate rule is added here rather than in XAML because its lambda reads
             // m_listItems. The rule rejects text equal to the value of any entry but the one edited.
             this.emptyWidthControl.Value = field.EmptyWidth;
-            ((dataGridTextColumn.Binding as Binding).
-                ValidationRules as Collection<ValidationRule>).
+            (dataGridTextColumn.Binding as Binding).
+                ValidationRules.
                 Add(new HasDuplicateValidationRule((x) => m_listItems.Where(i => i != m_dataGrid_ListItems.CurrentItem && i.Value == x).Count() > 0));
         }
 
@@ -98,8 +98,7 @@ namespace ValneRa.FormFields
             DisplayString item = new DisplayString();
             m_listItems.Add(item);
             m_dataGrid_ListItems.Focus();
-            DataGridCellInfo cell = new DataGridCellInfo(item, m_dataGrid_ListItems.Columns[0]);
-            m_dataGrid_ListItems.CurrentCell = cell;
+            m_dataGrid_ListItems.CurrentCell = new DataGridCellInfo(item, m_dataGrid_ListItems.Columns[0]);
             m_dataGrid_ListItems.SelectedItem = item;
             m_dataGrid_ListItems.BeginEdit();
         }
