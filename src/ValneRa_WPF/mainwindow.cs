@@ -749,26 +749,22 @@ namespace ValneRa_WPF
                 TextFrame oTextFrame = _textControl.TextFrames.GetItem();
                 if (oTextFrame == null)
                 {
-                    ContextMenu mnuText = (ContextMenu)Resources["ContextMenu_Text"];
-                    mnuText.IsOpen = true;
+                    ((ContextMenu)Resources["ContextMenu_Text"]).IsOpen = true;
                 }
                 else
                 {
-                    ContextMenu mnuTextFrames = (ContextMenu)Resources["ContextMenu_TextFrames"];
-                    mnuTextFrames.IsOpen = true;
+                    ((ContextMenu)Resources["ContextMenu_TextFrames"]).IsOpen = true;
                 }
             }
             catch
             {
-                ContextMenu mnuText = (ContextMenu)Resources["ContextMenu_Text"];
-                mnuText.IsOpen = true;
+                ((ContextMenu)Resources["ContextMenu_Text"]).IsOpen = true;
             }            
         }
 
         private void ShowImageContextMenu()
         {
-            ContextMenu mnuImages = (ContextMenu)Resources["ContextMenu_Images"];
-            mnuImages.IsOpen = true;            
+            ((ContextMenu)Resources["ContextMenu_Images"]).IsOpen = true;            
         }
         #endregion
 
@@ -789,8 +785,7 @@ namespace ValneRa_WPF
             System.Reflection.Assembly tmpAsm = null;
             try
             {
-                System.Reflection.AssemblyName txSpellAsmName = new System.Reflection.AssemblyName(TXSpellAsmName);
-                tmpAsm = System.Reflection.Assembly.Load(txSpellAsmName);
+                tmpAsm = System.Reflection.Assembly.Load(new System.Reflection.AssemblyName(TXSpellAsmName));
                 Type typ = tmpAsm.GetType(TXSpellCheckerTypeName);
                 // The OptionsDialog method takes no parameters. It is kept so the Options dialog
                 // can invoke it by reflection.
@@ -1113,7 +1108,7 @@ namespace ValneRa_WPF
 
             try
             {
-                hfType = (TXTextControl.HeaderFooterType)_activeHF.Type;
+                hfType = _activeHF.Type;
                 // Each case jumps to the counterpart of the same page kind: first header to first
                 // footer, normal header to normal footer, and the reverse.
                 switch (hfType)
@@ -1144,7 +1139,7 @@ namespace ValneRa_WPF
 
             try
             {
-                hfType = (TXTextControl.HeaderFooterType)_activeHF.Type;
+                hfType = _activeHF.Type;
                 // Already on a first-page header or footer, so there is nothing to switch to.
                 if (hfType == TXTextControl.HeaderFooterType.FirstHeader || hfType == TXTextControl.HeaderFooterType.FirstFooter)
                     return;
@@ -1171,7 +1166,7 @@ namespace ValneRa_WPF
 
             try
             {
-                hfType = (TXTextControl.HeaderFooterType)_activeHF.Type;
+                hfType = _activeHF.Type;
                 // Already on a normal header or footer, so there is nothing to switch to.
                 if (hfType == TXTextControl.HeaderFooterType.Header || hfType == TXTextControl.HeaderFooterType.Footer)
                     return;
@@ -1192,7 +1187,7 @@ namespace ValneRa_WPF
         int PagesInCurrentSection()
         {
             int i;
-            int intReturn = 0;
+            int pageCount = 0;
             try
             {
                 // Pages are counted from 1 up to and including Pages. Any exception leaves the
@@ -1202,11 +1197,11 @@ namespace ValneRa_WPF
                     // A page counts only if its section number equals the section at the input
                     // position.
                     if (_textControl.GetPages()[i].Section == _textControl.Sections.GetItem().Number)
-                        intReturn++;
+                        pageCount++;
                 }
             }
             catch { }
-            return intReturn;
+            return pageCount;
         }
 
         private static int ColorToBGR(System.Drawing.Color color)
@@ -1338,10 +1333,9 @@ namespace ValneRa_WPF
             String StrBtnHF;
             String StrBtnHF_FirstPage;
             TXTextControl.HeaderFooterType hfType;
-            Boolean blnHeader = false, blnFooter = false;
+            Boolean blnFirstPage = false, blnFooter = false;
             Boolean blnHFExists = false,
-                    blnHFFirstPageExists = false,
-                    blnHFEnabled_TB_HF_FirstPage;
+                    blnHFFirstPageExists = false;
 
             // With no active header or footer, all four header/footer buttons are disabled and
             // both buttons show their normal icons.
@@ -1359,17 +1353,17 @@ namespace ValneRa_WPF
             {
                 Boolean blnMultipageSection = true;
                 ButtonHFSwitch.IsEnabled = ButtonHFRemove.IsEnabled = true;
-                // FirstHeader sets blnHeader, FirstFooter sets both flags, Footer sets only
-                // blnFooter, and Header sets neither. So blnHeader marks a first-page header or
+                // FirstHeader sets blnFirstPage, FirstFooter sets both flags, Footer sets only
+                // blnFooter, and Header sets neither. So blnFirstPage marks a first-page header or
                 // footer, and blnFooter marks either kind of footer.
-                hfType = (TXTextControl.HeaderFooterType)_activeHF.Type;
+                hfType = _activeHF.Type;
                 switch (hfType)
                 {
                     case TXTextControl.HeaderFooterType.FirstHeader:
-                        blnHeader = true;
+                        blnFirstPage = true;
                         break;
                     case TXTextControl.HeaderFooterType.FirstFooter:
-                        blnHeader = true;
+                        blnFirstPage = true;
                         blnFooter = true;
                         break;
                     case TXTextControl.HeaderFooterType.Footer:
@@ -1387,7 +1381,7 @@ namespace ValneRa_WPF
                 blnHFExists = blnFooter ?
                     _textControl.Sections.GetItem().HeadersAndFooters.GetItem(TXTextControl.HeaderFooterType.Footer) != null :
                     _textControl.Sections.GetItem().HeadersAndFooters.GetItem(TXTextControl.HeaderFooterType.Header) != null;
-                if (blnHeader)
+                if (blnFirstPage)
                 {
                     StrBtnHF = blnHFExists ? "Go to " : "Insert ";
                     StrBtnHF += "normal " + (blnFooter ? "footer…" : "header…");
@@ -1409,9 +1403,8 @@ namespace ValneRa_WPF
 
                 // The normal button applies only while a first-page header or footer is active.
                 // The first-page button applies only while a normal one is active.
-                ButtonHFNormal.IsEnabled = blnHeader ? blnMultipageSection : false;
-                blnHFEnabled_TB_HF_FirstPage = blnHeader;
-                ButtonHFFirstPage.IsEnabled = !blnHFEnabled_TB_HF_FirstPage;
+                ButtonHFNormal.IsEnabled = blnFirstPage ? blnMultipageSection : false;
+                ButtonHFFirstPage.IsEnabled = !blnFirstPage;
             }
         }
 
@@ -1444,7 +1437,7 @@ namespace ValneRa_WPF
             {
                 // The target lookup throws in editions without this feature. The catch then shows
                 // the Express Edition message instead of exporting.
-                TXTextControl.DocumentTarget oDocTarget = _textControl.DocumentTargets.GetItem();
+                _textControl.DocumentTargets.GetItem();
                 _fileHandler.Export();
             }
             catch
@@ -1510,8 +1503,7 @@ namespace ValneRa_WPF
                 _textControl.HypertextLinks.GetItem();  // Throws exception if nothing is selected
                 Hyperlink oHyperlink = new Hyperlink();
                 oHyperlink.TextControlMain = _textControl;
-                Boolean? o = oHyperlink.ShowDialog();
-                if ((bool)o)
+                if ((bool)oHyperlink.ShowDialog())
                     _fileHandler.DocumentDirty = true;
             }
             catch (Exception ex)
@@ -1526,7 +1518,7 @@ namespace ValneRa_WPF
             try
             {
                 // Renaming needs a target at the input position. Without one, nothing happens.
-                TXTextControl.DocumentTarget oTarget = (TXTextControl.DocumentTarget)_textControl.DocumentTargets.GetItem();
+                TXTextControl.DocumentTarget oTarget = _textControl.DocumentTargets.GetItem();
                 if (oTarget == null)
                     return;
                 String strTargetName = oTarget.Name;
@@ -1633,10 +1625,9 @@ namespace ValneRa_WPF
         {
             try
             {
-                TextFrame oTF = _textControl.TextFrames.GetItem();
+                _textControl.TextFrames.GetItem();
                 // The frame is created square, with the same value for width and height.
-                System.Drawing.Size oSz = new System.Drawing.Size(2268, 2268);
-                TextFrame oTxtFrame = new TextFrame(oSz);
+                TextFrame oTxtFrame = new TextFrame(new System.Drawing.Size(2268, 2268));
 
                 _textControl.TextFrames.Add(oTxtFrame, TXTextControl.HorizontalAlignment.Center, -1, TXTextControl.TextFrameInsertionMode.TopAndBottom);
             }
@@ -1676,8 +1667,7 @@ namespace ValneRa_WPF
             f.ApplicationField.DoubledInputPosition = true;
             f.ApplicationField.Editable = false;
             f.ApplicationField.ShowActivated = this._bHighlightFields;
-            var resultMergeField = f.ShowDialog();
-            if (resultMergeField == TXTextControl.DocumentServer.Fields.DialogResult.OK)
+            if (f.ShowDialog() == TXTextControl.DocumentServer.Fields.DialogResult.OK)
                 _textControl.ApplicationFields.Add(f.ApplicationField);
         }
 
@@ -1687,8 +1677,7 @@ namespace ValneRa_WPF
             f.ApplicationField.DoubledInputPosition = true;
             f.ApplicationField.Editable = false;
             f.ApplicationField.ShowActivated = this._bHighlightFields;
-            var resultIfField = f.ShowDialog();
-            if (resultIfField == TXTextControl.DocumentServer.Fields.DialogResult.OK)
+            if (f.ShowDialog() == TXTextControl.DocumentServer.Fields.DialogResult.OK)
                 _textControl.ApplicationFields.Add(f.ApplicationField);
         }
 
@@ -1698,8 +1687,7 @@ namespace ValneRa_WPF
             f.ApplicationField.DoubledInputPosition = true;
             f.ApplicationField.Editable = false;
             f.ApplicationField.ShowActivated = this._bHighlightFields;
-            var resultDateField = f.ShowDialog();
-            if (resultDateField == TXTextControl.DocumentServer.Fields.DialogResult.OK)
+            if (f.ShowDialog() == TXTextControl.DocumentServer.Fields.DialogResult.OK)
                 _textControl.ApplicationFields.Add(f.ApplicationField);
         }
 
@@ -1709,8 +1697,7 @@ namespace ValneRa_WPF
             f.ApplicationField.DoubledInputPosition = true;
             f.ApplicationField.Editable = false;
             f.ApplicationField.ShowActivated = this._bHighlightFields;
-            var resultIncludeText = f.ShowDialog();
-            if (resultIncludeText == TXTextControl.DocumentServer.Fields.DialogResult.OK)
+            if (f.ShowDialog() == TXTextControl.DocumentServer.Fields.DialogResult.OK)
                 _textControl.ApplicationFields.Add(f.ApplicationField);
         }
 
@@ -1744,20 +1731,16 @@ namespace ValneRa_WPF
                 switch (_textControl.ApplicationFields.GetItem().TypeName)
                 {
                     case "MERGEFIELD":
-                        TXTextControl.DocumentServer.Fields.MergeField fMerge = new TXTextControl.DocumentServer.Fields.MergeField(_textControl.ApplicationFields.GetItem());
-                        fMerge.ShowDialog();
+                        new TXTextControl.DocumentServer.Fields.MergeField(_textControl.ApplicationFields.GetItem()).ShowDialog();
                         break;
                     case "DATE":
-                        TXTextControl.DocumentServer.Fields.DateField fDate = new TXTextControl.DocumentServer.Fields.DateField(_textControl.ApplicationFields.GetItem());
-                        fDate.ShowDialog();
+                        new TXTextControl.DocumentServer.Fields.DateField(_textControl.ApplicationFields.GetItem()).ShowDialog();
                         break;
                     case "INCLUDETEXT":
-                        TXTextControl.DocumentServer.Fields.IncludeText fInclText = new TXTextControl.DocumentServer.Fields.IncludeText(_textControl.ApplicationFields.GetItem());
-                        fInclText.ShowDialog();
+                        new TXTextControl.DocumentServer.Fields.IncludeText(_textControl.ApplicationFields.GetItem()).ShowDialog();
                         break;
                     case "IF":
-                        TXTextControl.DocumentServer.Fields.IfField fIf = new TXTextControl.DocumentServer.Fields.IfField(_textControl.ApplicationFields.GetItem());
-                        fIf.ShowDialog();
+                        new TXTextControl.DocumentServer.Fields.IfField(_textControl.ApplicationFields.GetItem()).ShowDialog();
                         break;
                 }
                 // Refreshes displayed text so that an edited field follows the current display
@@ -1989,9 +1972,8 @@ namespace ValneRa_WPF
         {
             InsertBreak oBreak = new InsertBreak();
             oBreak.TextControlMain = _textControl;
-            Boolean? o = oBreak.ShowDialog();
             // The document is marked dirty only when a break was confirmed.
-            if ((bool)o)
+            if ((bool)oBreak.ShowDialog())
                 _fileHandler.DocumentDirty = true;
         }
 
@@ -2414,9 +2396,8 @@ namespace ValneRa_WPF
         {
             InsertTable oInsertTable = new InsertTable();
             oInsertTable.TextControlMain = _textControl;
-            Boolean? o = oInsertTable.ShowDialog();
             // Cancelling the dialog returns false, and the document then stays clean.
-            if ((bool)o)
+            if ((bool)oInsertTable.ShowDialog())
                 _fileHandler.DocumentDirty = true;
         }
         //*****************************************************************************
