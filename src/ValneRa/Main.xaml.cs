@@ -912,7 +912,7 @@ namespace ValneRa
 
         private void FindHandler(object sender, ExecutedRoutedEventArgs e)
         {
-            TextControl_FindAndReplaceClick(sender, e);
+            TextControl_FindClick(sender, e);
         }
         #endregion  
 

@@ -216,7 +216,7 @@ namespace ValneRa
 			m_textControl.Paste();
 		}
 
-		private void TextControl_FindAndReplaceClick(object sender, RoutedEventArgs e)
+		private void TextControl_FindClick(object sender, RoutedEventArgs e)
 		{
 			m_textControl.Find();
 		}
